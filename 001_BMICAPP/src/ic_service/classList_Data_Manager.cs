@@ -1,0 +1,53 @@
+using System.Collections.Generic;
+
+using CoreB7;
+using CoreB7.debug;
+using CoreB7.interfaces;
+
+using Xamarin.Forms;
+using AiForms.Renderers;
+
+namespace BMI_CAPP.ic_service
+{
+    class classList_Data_Manager : CoreB7.interfaces.IList_Data_Manager
+    {
+        /// <summary>
+        /// With an empty list nothing happens, not even a sync. When a sync runs for a logged-in
+        /// user, the local refresh runs only if the inverted sync result is true.
+        /// </summary>
+        public void Content_Updated(List<string> What_Has_Changed_List, bool Sync_Change = true)
+        {
+            bool User_Sync_Was_Ok = true;
+            try
+            {
+                if (What_Has_Changed_List.Count > 0)
+                {
+                    if (Sync_Change && CoreRun.Get<int>("User_ID") > 0)
+                    {
+                        User_Sync_Was_Ok = CoreValue.InvertBool(DependencyService.Get<IUser_Manager>().Sync_User_Data(true));
+                    }
+                    if (User_Sync_Was_Ok)
+                    {
+                        foreach (string Table_Name in What_Has_Changed_List)
+                        {
+                            // anniversary_list is accepted and ignored; names other than
+                            // person_list cause no action.
+                            if (Table_Name == "anniversary_list")
+                            {
+                                
+                            }
+                            else if (Table_Name == "person_list")
+                            {
+								BMI_CAPP.ic_pagemodel.Pagemodel_Holder.Pagemodel_Global_Instance.Refresh_Person_List();
+                            }
+                        }
+                    }
+                }
+            }
+            catch (System.Exception ex)
+            {
+                CoreExceptionHandler.SentryException(ex);
+            }
+        }
+    } // Class End
+} // Namespace End
