@@ -1,5 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
+[assembly: ExportRenderer(typeof(Picker), typeof(BMI_CAPP.Droid.CustomPickerRenderer))]
 
 namespace BMI_CAPP.Droid
 {

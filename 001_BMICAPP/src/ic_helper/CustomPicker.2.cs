@@ -5,7 +5,7 @@ namespace BMI_CAPP.ic_helper
    /// <summary>
    /// Picker that carries an extra Icon string so a custom renderer or a binding can use it.
    /// </summary>
-   public class CustomPicker : Picker
+   public partial class CustomPicker : Picker
    {
       /// <summary>
       /// Registered under the name "Icon", not "Image", so XAML and bindings must use Icon. It

@@ -9,7 +9,7 @@ namespace BMI_CAPP.ic_helper
     /// Picker that forwards change notifications from an observable ItemsSource to
     /// OnItemsSourceCollectionChanged, which subclasses can override.
     /// </summary>
-    class CustomPicker : Picker
+    partial class CustomPicker : Picker
     {
         /// <summary>
         /// Redeclares ItemsSource so its changes can be observed; setting it moves the collection
@@ -27,7 +27,7 @@ namespace BMI_CAPP.ic_helper
         {
         }
 
-        protected override void Dispose(bool disposing)
+        protected virtual void Dispose(bool disposing)
         {
             // Unsubscribes so the collection holds no reference to a disposed picker.
             var notifyCollection = ItemsSource as INotifyCollectionChanged;
@@ -36,8 +36,6 @@ namespace BMI_CAPP.ic_helper
             {
                 notifyCollection.CollectionChanged -= ItemsSourceCollectionChanged;
             }
-
-            base.Dispose(disposing);
         }
 
         protected virtual void OnItemsSourceCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)

@@ -28,7 +28,7 @@ namespace BMI_CAPP.ic_page
                 FontSize = 18,
                 VerticalOptions = LayoutOptions.CenterAndExpand
             };
-            dateLabel.SetBinding(Label.TextProperty, "BMI_History_Insert_DateTime");
+            dateLabel.SetBinding(Label.TextProperty, "BMI_History_Insert_DateTime_Local");
             header.Children.Add(dateLabel);
 
             header.Children.Add(new IconImage

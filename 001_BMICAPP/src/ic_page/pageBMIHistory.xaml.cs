@@ -3,7 +3,6 @@ using System.ComponentModel;
 using Xamarin.Forms;
 using System.Collections.Generic;
 using Microcharts;
-using BMI_CAPP.ic_htmltemplates;
 using CoreB7;
 using SkiaSharp;
 using BMI_CAPP.ic_viewmodel;
@@ -29,6 +28,7 @@ namespace BMI_CAPP.ic_page
         {
             CoreLog.debug("pageBMIHistory start", false);
             InitializeComponent();
+            saved_properties_list.ItemTemplate = new DataTemplate(CreateHistoryItemCell);
             thisPage = this;
             Refresh_Person_List();
             Person_List_Is_Visible();

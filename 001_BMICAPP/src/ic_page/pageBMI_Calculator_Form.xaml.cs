@@ -149,7 +149,7 @@ namespace BMI_CAPP.ic_page
             get { return bmi_List_Prepare; }
             set { bmi_List_Prepare = value; }
         }
-        private static Dictionary<string, viewmodelBMI_Table> bmi_List_Prepare = null;
+        static Dictionary<string, viewmodelBMI_Table> bmi_List_Prepare = [];
 
         public void Calculate_BMI()
         {

@@ -24,7 +24,7 @@ namespace BMI_CAPP.ic_page
 		public static pageMain thisMain = null;
         public static Grid Grid_Layout = null;
         public static StackLayout Banner_Layout = null;
-        private static Dictionary<string, viewmodelBMI_Table> bmi_List_Prepare = null;
+        private static Dictionary<string, viewmodelBMI_Table> bmi_List_Prepare = new Dictionary<string, viewmodelBMI_Table>();
         internal static Dictionary<string, viewmodelBMI_Table> BMI_Table_List_Prepare
         {
             get

@@ -1,6 +1,4 @@
-using objCore;
 using Forms9Patch;
-using objDatabase;
 using CoreB7.helper;
 using System;
 using Xamarin.Forms;
@@ -12,10 +10,22 @@ namespace BMI_CAPP.ic_page
 {
     public partial class pagePerson : ContentPage
     {
+        Xamarin.Forms.Frame Person_Add_New_Button, Person_Add_New_Form, Person_List_Box;
+        Xamarin.Forms.Label Person_Form_Title;
+        Xamarin.Forms.Entry Person_Name;
+        IconButton Person_Sex_Woman, Person_Sex_Man, Person_Sex_Divers;
+        DatePicker Person_Birth_Date;
+        StackLayout Person_HeightPickerIsCM, Person_HeightPickerIsFTIN, Person_Delete_Show;
+        DecEntry Person_HeightCM, Person_HeightFT, Person_HeightIN, Person_Goal_BMI;
+        CustomPicker Person_HeightPicker;
+        ButtonWithBusyIndicator Person_Button, Person_Delete_Button;
+        Xamarin.Forms.ListView saved_properties_list;
+
         /// <summary>
-        /// Builds the page in code; feet/inches and delete views start hidden until toggled.
+        /// Builds the page in code after the XAML part; feet/inches and delete views start hidden
+        /// until toggled.
         /// </summary>
-        private void InitializeComponent()
+        private void InitializeComponent_Form()
         {
             var translator = Translator.Instance;
             object Resource(string key) => Application.Current.Resources[key];
@@ -342,9 +352,8 @@ namespace BMI_CAPP.ic_page
                 IsVisible = false
             };
 
-            var personCellLoader = new t { root = this };
-            var personCellTemplate = new DataTemplate(personCellLoader.LoadDataTemplate);
-            personCellLoader.parentValues = new object[] { personCellTemplate, saved_properties_list, listStack, Person_List_Box, content, scroll, this };
+            // Each saved person is shown with the row template of pagePerson.xaml.
+            var personCellTemplate = Person_Row_List.ItemTemplate;
             saved_properties_list.ItemTemplate = personCellTemplate;
             listStack.Children.Add(saved_properties_list);
 

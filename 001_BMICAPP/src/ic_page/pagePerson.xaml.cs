@@ -46,6 +46,7 @@ namespace BMI_CAPP.ic_page
             try
             {
                 InitializeComponent();
+                InitializeComponent_Form();
 
                 CoreLog.debug("pagePerson start");
 

@@ -5,13 +5,9 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 using BMI_CAPP.ic_event;
-using BMI_CAPP.ic_value;
-using BMI_CAPP.ic_Class.iPang;
 using System.Net.Http;
 using CoreB7;
 using CoreB7.helper;
-using static CoreB7.CrossCoreValue;
-using static CoreB7.CrossCoreFunc;
 using CoreB7.debug;
 
 namespace BMI_CAPP.ic_page{

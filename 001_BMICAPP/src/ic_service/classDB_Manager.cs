@@ -7,6 +7,7 @@ using CoreB7.debug;
 using BMI_CAPP.ic_pagemodel;
 using BMI_CAPP.ic_db;
 
+[assembly: Xamarin.Forms.Dependency(typeof(BMI_CAPP.ic_service.classDB_Manager))]
 namespace BMI_CAPP.ic_service
 {
     /// <summary>

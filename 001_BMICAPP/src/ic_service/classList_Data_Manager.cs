@@ -7,6 +7,7 @@ using CoreB7.interfaces;
 using Xamarin.Forms;
 using AiForms.Renderers;
 
+[assembly: Xamarin.Forms.Dependency(typeof(BMI_CAPP.ic_service.classList_Data_Manager))]
 namespace BMI_CAPP.ic_service
 {
     class classList_Data_Manager : CoreB7.interfaces.IList_Data_Manager

@@ -2,6 +2,7 @@ using CoreB7;
 using CoreB7.debug;
 using CoreB7.interfaces;
 
+[assembly: Xamarin.Forms.Dependency(typeof(BMI_CAPP.ic_service.classNotification_Manager))]
 namespace BMI_CAPP.ic_service
 {
     class classNotification_Manager : CoreB7.interfaces.INotification_Manager

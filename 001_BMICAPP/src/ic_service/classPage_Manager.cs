@@ -12,6 +12,7 @@ using BMI_CAPP.ic_page;
 using BMI_CAPP.ic_pagemodel;
 using BMI_CAPP.ic_class;
 
+[assembly: Xamarin.Forms.Dependency(typeof(BMI_CAPP.ic_service.classPage_Manager))]
 namespace BMI_CAPP.ic_service
 {
     class classPage_Manager : CoreB7.interfaces.IPage_Manager

@@ -11,6 +11,7 @@ using Xamarin.Forms;
 using SkiaSharp;
 using BMI_CAPP.ic_pagemodel;
 
+[assembly: Xamarin.Forms.Dependency(typeof(BMI_CAPP.ic_service.classUser_Manager))]
 namespace BMI_CAPP.ic_service
 {
 	class classUser_Manager : CoreB7.interfaces.IUser_Manager
@@ -26,5 +27,10 @@ namespace BMI_CAPP.ic_service
         {
 
         }
+
+		public bool Sync_User_Data(bool Force_Sync)
+		{
+			return false;
+		}
     } // Class End
 } // Namespace End

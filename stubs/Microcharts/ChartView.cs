@@ -1,0 +1,17 @@
+// Stand-in for Microcharts.Forms' ChartView: a view that holds a Chart; nothing is drawn.
+using Xamarin.Forms;
+
+namespace Microcharts.Forms
+{
+    public class ChartView : View
+    {
+        public static readonly BindableProperty ChartProperty =
+            BindableProperty.Create(nameof(Chart), typeof(Chart), typeof(ChartView), null);
+
+        public Chart Chart
+        {
+            get => (Chart)GetValue(ChartProperty);
+            set => SetValue(ChartProperty, value);
+        }
+    }
+}
