@@ -14,9 +14,14 @@ namespace CoreB7.page
 
         public ListView Menu_ListView { get; }
 
+        /// <summary>
+        /// A new frame starts with no pages or layers of the one before it.
+        /// </summary>
         public indexDefault(Page Home_Page)
         {
             thisIndex = this;
+            CoreMenu.Menu_Page_List.Clear();
+            CoreViewmodel.CoreLayerNavigation_Instance.Open_Layers.Clear();
             Menu_ListView = new ListView
             {
                 IsGroupingEnabled = true,
