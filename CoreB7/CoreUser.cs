@@ -8,6 +8,13 @@ namespace CoreB7
         public static void Check_Sync_Init()
         {
         }
+
+        /// <summary>
+        /// Sends the device's push token to the server while a user is signed in.
+        /// </summary>
+        public static void Send_Push_Token(string Push_Token)
+        {
+        }
     }
 
     /// <summary>
