@@ -24,7 +24,7 @@ namespace Xamarin.Forms.Platform.Android
         /// <summary>Uris handed to Device.OpenUri.</summary>
         public static List<Uri> OpenedUris { get; } = new List<Uri>();
 
-        /// <summary>The pages on screen, outermost first (top modal or main page, then flyout, detail, navigation's current page).</summary>
+        /// <summary>The pages on screen, outermost first (main page, flyout, detail, navigation's current page, then the top modal and its pages). As on a phone, the pages under a modal stay shown: opening or closing it sends them no Appearing.</summary>
         public static IReadOnlyList<Page> VisiblePages => s_visible;
 
         /// <summary>The innermost page on screen.</summary>
@@ -76,7 +76,8 @@ namespace Xamarin.Forms.Platform.Android
         /// <summary>What Android's back does first: the page at the root of the screen (top modal or main page) handles it.</summary>
         internal static bool SendBackButtonPressed()
         {
-            var root = s_visible.FirstOrDefault();
+            var modals = s_app?.MainPage?.Navigation.ModalStack;
+            var root = modals?.Count > 0 ? modals[modals.Count - 1] : s_visible.FirstOrDefault();
             if (root == null) return false;
             // Android's main thread has a looper context; Forms asks for one when back closes a modal page.
             var saved = SynchronizationContext.Current;
@@ -109,7 +110,8 @@ namespace Xamarin.Forms.Platform.Android
             if (main != null)
             {
                 var modals = main.Navigation.ModalStack;
-                AddShown(modals.Count > 0 ? modals[modals.Count - 1] : main, visible);
+                AddShown(main, visible);
+                if (modals.Count > 0) AddShown(modals[modals.Count - 1], visible);
             }
             var old = s_visible;
             s_visible = visible;

@@ -25,7 +25,7 @@ static class Program
             return;
         }
 
-        Console.WriteLine("Page: " + page.Title);
+        Console.WriteLine("Page: " + page.GetType().Name + ", title \"" + page.Title + "\"");
         Console.WriteLine("Menu:");
         foreach (var section in CoreViewmodel.CoreMenu_Instance.MenuList)
         {
