@@ -1,4 +1,4 @@
-// Stand-in for Plugin.LocalNotification's Android options: icon, colour, light, vibration and channel of a notification, kept as given.
+// Stand-in for Plugin.LocalNotification's Android options: icon, colour, light, vibration and channel of a notification, and a channel to create, kept as given.
 namespace Plugin.LocalNotification.AndroidOption
 {
     public class AndroidOptions
@@ -20,5 +20,11 @@ namespace Plugin.LocalNotification.AndroidOption
     {
         public AndroidColor(int argb) { Argb = argb; }
         public int Argb { get; }
+    }
+
+    public class NotificationChannelRequest
+    {
+        public string Id { get; set; }
+        public string Name { get; set; }
     }
 }

@@ -37,7 +37,20 @@ namespace Plugin.LocalNotification
         /// <summary>Notifications shown on the device, in order.</summary>
         public IReadOnlyList<NotificationRequest> Shown { get { lock (shown) return shown.ToArray(); } }
 
+        static readonly Dictionary<string, NotificationChannelRequest> channels = new Dictionary<string, NotificationChannelRequest>();
+
+        /// <summary>Notification channels created on the device, by id.</summary>
+        public static IReadOnlyDictionary<string, NotificationChannelRequest> Channels { get { lock (channels) return new Dictionary<string, NotificationChannelRequest>(channels); } }
+
         public event NotificationTappedEventHandler NotificationTapped;
+
+        /// <summary>Creates the channel; one with the same id takes the new name, as on Android.</summary>
+        public static bool CreateNotificationChannel(NotificationChannelRequest request)
+        {
+            if (request == null) throw new ArgumentNullException(nameof(request));
+            lock (channels) channels[request.Id] = request;
+            return true;
+        }
 
         public Task<bool> Show(NotificationRequest request)
         {

@@ -25,5 +25,22 @@ namespace BMI_CAPP.ic_page
         {
             Refresh_Person_List();
         }
+
+        void Person_Name_Picker_Changed()
+        {
+            Update_When_Select(person_id: Person_Name_Picker.SelectedIndex);
+        }
+
+        //Update - If a person is selected,
+        //and the personid is not -1 then update the bmi-history list
+        void Update_When_Select(object person_id)
+        {
+            // A null id or -1 means no real person is selected, so the list is left as it is. The
+            // cast assumes the id is a boxed Int32.
+            if (person_id != null && (System.Int32)person_id != -1)
+            {
+                BMIHistory_List();
+            }
+        }
     }
 }

@@ -47,7 +47,7 @@ namespace BMI_CAPP.ic_page
             // the first load.
             Person_Name_Picker.SelectedIndexChanged += (object sender, System.EventArgs args) =>
             {
-                Refresh_View();
+                Person_Name_Picker_Changed();
             };
             Pagemodel_Holder.Pagemodel_Global_Instance.PropertyChanged += Edit_List_PropertyChanged;
         }

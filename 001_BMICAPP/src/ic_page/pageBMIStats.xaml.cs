@@ -65,6 +65,15 @@ namespace BMI_CAPP.ic_page
 
         }
 
+        // The page is kept in the menu's page list, so each time it shows it reads the current
+        // person choice and rows again.
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            Refresh_Person_List();
+            Refresh_View();
+        }
+
         void Person_List_Is_Visible()
         {
             CoreLog.debug("pageMain Person_List_Is_Visible count " + Pagemodel_Holder.Pagemodel_Global_Instance.Person_List_OC.Count.ToString());

@@ -325,6 +325,8 @@ namespace BMI_CAPP.ic_page
                 // added.
                 Person_Name_Entry.IsEnabled = false;
                 Person_Birth_Date_DatePicker.Date = Person_List_Data.Person_Birth_Date;
+                UserSexGlobal = Person_List_Data.Person_Sex;
+                Refresh_View();
 
                 Person_HeightCM_DecEntry.Text =
                     Person_List_Data.Person_HeightCM.ToString();

@@ -24,9 +24,13 @@ namespace BMI_CAPP.ic_pagemodel
             }
         }
 
+        /// <summary>
+        /// Drops the shared page model; the next read creates a new one, so only the rebuilt pages
+        /// listen to it.
+        /// </summary>
         public static void Reset_All()
         {
-
+            pagemodel_Global_Instance = null;
         }
     }
 }

@@ -179,8 +179,9 @@ namespace BMI_CAPP.ic_viewmodel
 				this.BMI_History_Insert_DateTime,
 				CoreClock.Clock_Format_Local);
 			// Invariant culture gives digits and underscores whatever the device culture is, so
-			// these keys group and sort the same on every device.
-			this.BMI_History_Stat_Date = this.BMI_History_Insert_DateTime.ToString(
+			// these keys group and sort the same on every device; the day is the local one the
+			// label shows.
+			this.BMI_History_Stat_Date = CoreClock.ToFormat(this.BMI_History_Insert_DateTime, CoreClock.Clock_Format_Local).ToString(
 				"yyyy_MM_dd",
 				CultureInfo.InvariantCulture);
 		}

@@ -1,0 +1,79 @@
+using System.Linq;
+using AiForms.Renderers;
+using BMI_CAPP.ic_page;
+using CoreB7;
+using CoreB7.helper;
+using CoreB7.layer;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xunit;
+using SwitchCell = AiForms.Renderers.SwitchCell;
+
+namespace BMI.Tests
+{
+    public class MenuSettingsTests
+    {
+        static System.Collections.Generic.IEnumerable<Element> All(Element E) => new[] { E }.Concat(((IElementController)E).LogicalChildren.SelectMany(All));
+
+        internal static System.Collections.Generic.IEnumerable<CellBase> Cells(Page Page) =>
+            All(Page).OfType<SettingsView>().SelectMany(View => View.Sections).SelectMany(Section => Section.Cells);
+
+        internal static bool Tap(Page Page, string Parameter) =>
+            Cells(Page).OfType<CommandCellBase>().First(Cell => (string)Cell.CommandParameter == Parameter).Tap();
+
+        [Fact]
+        public void Menu_entries_open_their_pages_and_links_and_back_closes_a_layer_first()
+        {
+            AppDriver.Start();
+            Browser.Clear(); Launcher.Clear(); Email.Clear(); Share.Clear();
+            foreach (var (Id, Type) in new[] { ("menu_bmi_calculator", typeof(pageBMI_Calculator)), ("menu_bmi_history", typeof(pageBMIHistory)), ("menu_bmi_stats", typeof(pageBMIStats)), ("menu_person", typeof(pagePerson)), ("menu_notification", typeof(pageSettingsNotification)) })
+                Assert.IsType(Type, AppDriver.Open<Page>(Id));
+            var Settings = AppDriver.Open<pageSettings>("menu_settings");
+            Assert.IsType<pageMain>(AppDriver.Open<Page>("menu_home"));
+            foreach (string Id in new[] { "menu_website", "menu_facebook", "menu_impress", "menu_contact", "menu_app_rating", "menu_app_recommendations", "menu_app_share" })
+                CoreMenu.Navigate_To(Id);
+            Assert.True(Tap(Settings, "settingAboutus"));
+            Assert.Equal(new[] { "https://www.bodyindex.example/", "https://www.facebook.com/examplepage/", "https://www.bodyindex.example/de/contact.html", "https://www.bodyindex.example/" }, Browser.Opened);
+            Assert.Equal(new[] { "market://details?id=YOUR_PLAY_STORE_PACKAGE", "market://search?q=pub:BMI" }, Launcher.Opened);
+            Assert.Equal("contact@bodyindex.example", Assert.Single(Email.Composed).To.Single());
+            Assert.Equal("https://www.bodyindex.example/", Assert.Single(Share.Requests).Uri);
+
+            Assert.True(Tap(AppDriver.Open<pageSettings>("menu_settings"), "settingGeneral"));
+            var General = Assert.IsType<pageSettingsGeneral>(AppDriver.Current_Page);
+            AppDriver.View<CommandCell>(General, "Language_Change").Tap();
+            Assert.IsType<layerLanguage_Change>(AppDriver.Current_Page);
+            AppDriver.Activity.OnBackPressed();
+            Assert.Same(General, AppDriver.Current_Page);
+            Assert.Empty(CoreViewmodel.CoreLayerNavigation_Instance.Open_Layers);
+        }
+
+        static System.Collections.Generic.List<SwitchCell> Switches() =>
+            Cells(AppDriver.Open<pageSettingsGeneral>("settingGeneral")).Concat(Cells(AppDriver.Open<pageSettingsNotification>("menu_notification"))).OfType<SwitchCell>().ToList();
+
+        static string Language_Shown() => AppDriver.View<CommandCell>(AppDriver.Open<pageSettingsGeneral>("settingGeneral"), "Language_Change").ValueText;
+
+        [Fact]
+        public void Settings_switches_survive_a_restart_and_language_change_switches_name_and_numbers()
+        {
+            string Data_Folder = AppDriver.Start();
+            var Flipped = Switches().Select(Cell => Cell.On = !Cell.On).ToList();
+            Assert.Equal(7, Flipped.Count);
+            AppDriver.Start(Data_Folder);
+            Assert.Equal(Flipped, Switches().Select(Cell => Cell.On));
+            Assert.Equal("English", Language_Shown());
+
+            var Persons = AppDriver.Open<pagePerson>("menu_person");
+            AppDriver.View<Entry>(Persons, "Person_Name").Text = "Anna";
+            AppDriver.View<DecEntry>(Persons, "Person_HeightCM").Text = "180";
+            AppDriver.Click(Persons, "Person_Button");
+            AppDriver.View<CommandCell>(AppDriver.Open<pageSettingsGeneral>("settingGeneral"), "Language_Change").Tap();
+            ((layerLanguage_Change)AppDriver.Current_Page).Language_ListView.NotifyRowTapped(CoreB7.config.CoreConfig.Language_Possible.Keys.ToList().IndexOf("de"), null);
+
+            var Main = Assert.IsType<pageMain>(AppDriver.Current_Page);
+            Assert.Equal("Deutsch", Language_Shown());
+            AppDriver.Open<pageMain>("menu_home");
+            AppDriver.View<Entry>(Main, "UserWeightKGEntry").Text = "80";
+            Assert.Equal("24,7", AppDriver.View<Entry>(Main, "BMIEntry").Text);
+        }
+    }
+}
