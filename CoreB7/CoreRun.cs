@@ -103,7 +103,8 @@ namespace CoreB7
         }
 
         /// <summary>
-        /// Takes the stored language, or the fallback when it is not offered, for texts and numbers.
+        /// Takes the stored language, or the fallback when it is not offered, for texts and numbers
+        /// (also the culture of the app's threads).
         /// </summary>
         public static void Set_Culture()
         {
@@ -120,6 +121,7 @@ namespace CoreB7
             {
                 System_Culture = CultureInfo.InvariantCulture;
             }
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = System_Culture;
             Translator.Instance.Culture = System_Culture;
             CoreViewmodel.CoreRun_Instance?.OnPropertyChanged(null);
         }

@@ -26,12 +26,27 @@ namespace BMI.Tests
         {
             Data_Folder ??= Path.Combine(Path.GetTempPath(), "bmi_test_" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("BMI_DATA_DIR", Data_Folder);
+            // A new process: nothing is started, and the services hold no handlers of the one before.
             CoreRun.Started = false;
             Host.Alerts.Clear();
+            Forget_Handlers(Plugin.FirebasePushNotification.CrossFirebasePushNotification.Current);
+            Forget_Handlers(Plugin.LocalNotification.NotificationCenter.Current);
+            Forget_Handlers(BMI_CAPP.ic_pagemodel.Pagemodel_Holder.Pagemodel_Global_Instance);
             new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer).OnCreate();
             Activity = new MainActivity();
             Activity.PerformCreate(null);
             return Data_Folder;
+        }
+
+        static void Forget_Handlers(object Service)
+        {
+            foreach (FieldInfo Field in Service.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+            {
+                if (typeof(Delegate).IsAssignableFrom(Field.FieldType))
+                {
+                    Field.SetValue(Service, null);
+                }
+            }
         }
 
         public static Page Current_Page => CoreAlert.Current_Page();

@@ -483,6 +483,15 @@ namespace BMI_CAPP.ic_page
 
                 Refresh_View();
 
+                // The entries are joined only now, so restoring their texts above does not
+                // calculate and save a half-restored input over the stored one.
+                UserAgeEntry.TextChanged += Entry_TextChanged;
+                UserHeightCMEntry.TextChanged += Entry_TextChanged;
+                UserHeightFTEntry.TextChanged += Entry_TextChanged;
+                UserHeightINEntry.TextChanged += Entry_TextChanged;
+                UserWeightKGEntry.TextChanged += Entry_TextChanged;
+                UserWeightLBEntry.TextChanged += Entry_TextChanged;
+
                 Calculate_BMI();
 
                 CoreLog.debug("pageBMI_Calculator_Form onCreate end");
