@@ -1,4 +1,4 @@
-// Stand-in for the Sentry error-reporting SDK: captured exceptions go to standard error and are kept in a list.
+// Stand-in for the Sentry error-reporting SDK: captured exceptions are kept in a list (the app's handler writes them to standard error).
 using System;
 using System.Collections.Generic;
 
@@ -24,7 +24,6 @@ namespace Services.Sentry
         {
             if (exception == null) return;
             lock (gate) captured.Add(exception);
-            Console.Error.WriteLine("[sentry] " + exception);
         }
 
         /// <summary>For tests: forget captured exceptions.</summary>

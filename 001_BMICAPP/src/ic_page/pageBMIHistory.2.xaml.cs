@@ -1,3 +1,4 @@
+using System;
 using Xamarin.Forms;
 
 namespace BMI_CAPP.ic_page
@@ -37,7 +38,7 @@ namespace BMI_CAPP.ic_page
         {
             // A null id or -1 means no real person is selected, so the list is left as it is. The
             // cast assumes the id is a boxed Int32.
-            if (person_id != null && (System.Int32)person_id != -1)
+            if (person_id != null && (Int32)person_id != -1)
             {
                 BMIHistory_List();
             }
