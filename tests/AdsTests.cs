@@ -47,7 +47,7 @@ namespace BMI.Tests
             {
                 string Data_Folder = AppDriver.Start();
                 var Main = (pageMain)AppDriver.Current_Page;
-                Assert.True(Has_Banner(Main));
+                Assert.True(Has_Banner(Main) && Main.ToolbarItems.Count == 1);
                 var Settings = AppDriver.Open<pageSettings>("menu_settings");
                 StoreBilling.SetBoughtForTest("noads1");
                 MenuSettingsTests.Tap(Settings, "menu_restore_noads");
