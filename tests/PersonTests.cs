@@ -52,6 +52,7 @@ namespace BMI.Tests
         public void Persons_are_added_listed_edited_and_deleted_here_and_on_main_page_picker()
         {
             var Errors = new StringWriter();
+            var Standard_Error = Console.Error;
             Console.SetError(Errors);
             string Data_Folder = AppDriver.Start();
             var Page = AppDriver.Open<pagePerson>("menu_person");
@@ -96,6 +97,7 @@ namespace BMI.Tests
             Assert.Equal(new[] { "Bob" }, Names((IList)V<ListView>(Page, "saved_properties_list").ItemsSource));
             var Main = ((NavigationPage)((indexDefault)Application.Current.MainPage).Detail).RootPage;
             Assert.Equal(new[] { "Bob" }, Names(V<Picker>(Main, "Person_Name_Picker").ItemsSource));
+            Console.SetError(Standard_Error);
             Assert.Empty(Host.Alerts);
             Assert.Equal("", Errors.ToString());
         }
