@@ -65,7 +65,7 @@ namespace BMI.Tests
             AppDriver.Start();
             Add_Person("Bert");
             Sign_In("anna@example.com", "secret");
-            Application.Current.SendResume();
+            AppDriver.Activity.PerformPause(); AppDriver.Activity.PerformResume();
             var Persons = Pagemodel_Holder.Pagemodel_Global_Instance.Person_List_OC;
             Assert.Equal(new[] { "Anna", "Bert" }, Persons.Select(Person => Person.Person_Name));
             var History = CoreDB.Query<table_bmi_history>("select * from bmi_history where Person_ID=? and BMI_History_Status_For_Server=?", Persons[0].Person_ID, "Active");
@@ -78,7 +78,7 @@ namespace BMI.Tests
             AppDriver.Answer(true);
 
             AppDriver.Start(Folder_A);
-            Application.Current.SendResume();
+            AppDriver.Activity.PerformPause(); AppDriver.Activity.PerformResume();
             Assert.Equal(new[] { "Bert" }, Pagemodel_Holder.Pagemodel_Global_Instance.Person_List_OC.Select(Person => Person.Person_Name));
             Assert.Empty(CoreDB.Query<table_bmi_history>("select * from bmi_history where BMI_History_Status_For_Server=?", "Active"));
         }
@@ -97,7 +97,7 @@ namespace BMI.Tests
             Sign_In("carl@example.com", "wrong");
             Assert.Equal("Sign-in failed. Check your e-mail and password.", AppDriver.Answer(true));
             Add_Person("Carl");
-            Application.Current.SendResume();
+            AppDriver.Activity.PerformPause(); AppDriver.Activity.PerformResume();
 
             Assert.Equal(0, CoreRun.Get<int>("User_ID"));
             Assert.Equal(new[] { "user_login" }, Server.Calls);

@@ -8,8 +8,6 @@ namespace Xamarin.Essentials
         static readonly object gate = new object();
         static string text;
 
-        public static bool HasText { get { lock (gate) return !string.IsNullOrEmpty(text); } }
-
         public static Task SetTextAsync(string value)
         {
             lock (gate) text = value;

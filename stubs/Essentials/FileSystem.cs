@@ -22,16 +22,5 @@ namespace Xamarin.Essentials
                 return dir;
             }
         }
-
-        /// <summary>The folder "cache" inside the data folder, created if missing.</summary>
-        public static string CacheDirectory
-        {
-            get
-            {
-                var dir = Path.Combine(AppDataDirectory, "cache");
-                Directory.CreateDirectory(dir);
-                return dir;
-            }
-        }
     }
 }

@@ -5,7 +5,6 @@ namespace Xamarin.Essentials
 {
     public static class MainThread
     {
-        public static bool IsMainThread => true;
 
         public static void BeginInvokeOnMainThread(Action action)
         {

@@ -29,13 +29,9 @@ namespace Xamarin.Essentials
     public static class Browser
     {
         static readonly List<string> opened = new List<string>();
-        static readonly List<BrowserLaunchMode> modes = new List<BrowserLaunchMode>();
 
         /// <summary>URIs opened in the browser, in order.</summary>
         public static IReadOnlyList<string> Opened { get { lock (opened) return opened.ToArray(); } }
-
-        /// <summary>The launch mode of each entry in Opened.</summary>
-        public static IReadOnlyList<BrowserLaunchMode> OpenedModes { get { lock (opened) return modes.ToArray(); } }
 
         public static Task OpenAsync(string uri, BrowserLaunchMode launchMode = BrowserLaunchMode.SystemPreferred) =>
             OpenAsync(new Uri(uri), launchMode);
@@ -43,11 +39,11 @@ namespace Xamarin.Essentials
         public static Task OpenAsync(Uri uri, BrowserLaunchMode launchMode = BrowserLaunchMode.SystemPreferred)
         {
             if (uri == null) throw new ArgumentNullException(nameof(uri));
-            lock (opened) { opened.Add(uri.OriginalString); modes.Add(launchMode); }
+            lock (opened) opened.Add(uri.OriginalString);
             return Task.CompletedTask;
         }
 
-        public static void Clear() { lock (opened) { opened.Clear(); modes.Clear(); } }
+        public static void Clear() { lock (opened) opened.Clear(); }
     }
 
     public class EmailMessage

@@ -45,12 +45,6 @@ namespace Xamarin.Essentials
         public static void Set(string key, long value) => Write(key, "long", value.ToString(CultureInfo.InvariantCulture));
         public static void Set(string key, DateTime value) => Write(key, "DateTime", value.ToBinary().ToString(CultureInfo.InvariantCulture));
 
-        /// <summary>Forget what is in memory and read the file again, as a new process would.</summary>
-        public static void Reload()
-        {
-            lock (gate) { values = null; loadedFrom = null; }
-        }
-
         // A value stored with another type reads as the default, as the typed store on the device does not convert.
         static T Read<T>(string key, string type, T defaultValue, Func<string, T> parse)
         {

@@ -24,9 +24,6 @@ namespace Xamarin.Forms.Platform.Android
         /// <summary>Uris handed to Device.OpenUri.</summary>
         public static List<Uri> OpenedUris { get; } = new List<Uri>();
 
-        /// <summary>The pages on screen, outermost first (main page, flyout, detail, navigation's current page, then the top modal and its pages). As on a phone, the pages under a modal stay shown: opening or closing it sends them no Appearing.</summary>
-        public static IReadOnlyList<Page> VisiblePages => s_visible;
-
         /// <summary>The innermost page on screen.</summary>
         public static Page CurrentPage => s_visible.LastOrDefault();
 

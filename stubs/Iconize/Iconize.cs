@@ -13,9 +13,6 @@ namespace Plugin.Iconize
     {
         static readonly IconModules modules = new IconModules();
 
-        /// <summary>The registered modules, in the order they were added.</summary>
-        public static IReadOnlyList<IIconModule> Modules => modules.List;
-
         /// <summary>Layout ids given to Init by the Android activity (0 until Init runs).</summary>
         public static int ToolbarResourceId { get; private set; }
         public static int TabLayoutResourceId { get; private set; }
@@ -26,15 +23,6 @@ namespace Plugin.Iconize
         {
             ToolbarResourceId = toolbarResourceId;
             TabLayoutResourceId = tabLayoutResourceId;
-        }
-
-        /// <summary>The registered module serving an icon name such as "fas-user", or null.</summary>
-        public static IIconModule FindModuleOf(string icon)
-        {
-            if (string.IsNullOrEmpty(icon)) return null;
-            foreach (var m in modules.List)
-                if (icon.StartsWith(m.Prefix, System.StringComparison.Ordinal)) return m;
-            return null;
         }
     }
 

@@ -12,14 +12,8 @@ namespace Services.Ads
 
         /// <summary>App ids / units passed to Start, in order.</summary>
         public static IReadOnlyList<string> Started { get { lock (gate) return started.ToArray(); } }
-        /// <summary>Ad unit ids of banners loaded, in order.</summary>
-        public static IReadOnlyList<string> BannersLoaded { get { lock (gate) return bannersLoaded.ToArray(); } }
-        /// <summary>Ad unit ids of interstitials shown, in order.</summary>
-        public static IReadOnlyList<string> InterstitialsShown { get { lock (gate) return interstitialsShown.ToArray(); } }
 
         public static bool IsStarted { get { lock (gate) return started.Count > 0; } }
-        public static int StartCount { get { lock (gate) return started.Count; } }
-        public static int BannerLoadCount { get { lock (gate) return bannersLoaded.Count; } }
         public static int InterstitialShowCount { get { lock (gate) return interstitialsShown.Count; } }
 
         public static void Start(string appIdOrUnit)
