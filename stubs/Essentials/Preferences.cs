@@ -1,7 +1,6 @@
-// Stand-in for Xamarin.Essentials.Preferences: typed key/values kept in preferences.txt in the data folder, so they survive a restart.
+// Stand-in for Xamarin.Essentials.Preferences: text values by key kept in preferences.txt in the data folder, so they survive a restart.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -12,7 +11,7 @@ namespace Xamarin.Essentials
         public const string FileName = "preferences.txt";
 
         static readonly object gate = new object();
-        static Dictionary<string, KeyValuePair<string, string>> values; // key -> (type, value text)
+        static Dictionary<string, string> values;
         static string loadedFrom;
 
         /// <summary>The file the values are kept in.</summary>
@@ -25,61 +24,35 @@ namespace Xamarin.Essentials
             lock (gate) { if (Load().Remove(key)) Save(); }
         }
 
-        public static void Clear()
+        public static string Get(string key, string defaultValue)
         {
-            lock (gate) { Load().Clear(); Save(); }
+            lock (gate) return Load().TryGetValue(key, out var value) ? value : defaultValue;
         }
 
-        public static string Get(string key, string defaultValue) => Read(key, "string", defaultValue, s => s);
-        public static int Get(string key, int defaultValue) => Read(key, "int", defaultValue, s => int.Parse(s, CultureInfo.InvariantCulture));
-        public static bool Get(string key, bool defaultValue) => Read(key, "bool", defaultValue, bool.Parse);
-        public static double Get(string key, double defaultValue) => Read(key, "double", defaultValue, s => double.Parse(s, CultureInfo.InvariantCulture));
-        public static long Get(string key, long defaultValue) => Read(key, "long", defaultValue, s => long.Parse(s, CultureInfo.InvariantCulture));
-        public static DateTime Get(string key, DateTime defaultValue) => Read(key, "DateTime", defaultValue, s => DateTime.FromBinary(long.Parse(s, CultureInfo.InvariantCulture)));
-
-        /// <summary>Setting a string to null removes the key, as on the device.</summary>
-        public static void Set(string key, string value) { if (value == null) Remove(key); else Write(key, "string", value); }
-        public static void Set(string key, int value) => Write(key, "int", value.ToString(CultureInfo.InvariantCulture));
-        public static void Set(string key, bool value) => Write(key, "bool", value ? "True" : "False");
-        public static void Set(string key, double value) => Write(key, "double", value.ToString("R", CultureInfo.InvariantCulture));
-        public static void Set(string key, long value) => Write(key, "long", value.ToString(CultureInfo.InvariantCulture));
-        public static void Set(string key, DateTime value) => Write(key, "DateTime", value.ToBinary().ToString(CultureInfo.InvariantCulture));
-
-        // A value stored with another type reads as the default, as the typed store on the device does not convert.
-        static T Read<T>(string key, string type, T defaultValue, Func<string, T> parse)
+        /// <summary>Setting null removes the key, as on the device.</summary>
+        public static void Set(string key, string value)
         {
-            if (key == null) throw new ArgumentNullException(nameof(key));
+            if (value == null) { Remove(key); return; }
             lock (gate)
             {
-                if (!Load().TryGetValue(key, out var entry) || entry.Key != type) return defaultValue;
-                try { return parse(entry.Value); }
-                catch (FormatException) { return defaultValue; }
-            }
-        }
-
-        static void Write(string key, string type, string text)
-        {
-            if (key == null) throw new ArgumentNullException(nameof(key));
-            lock (gate)
-            {
-                Load()[key] = new KeyValuePair<string, string>(type, text);
+                Load()[key] = value;
                 Save();
             }
         }
 
         // Reads the file on first use, and again whenever the data folder has changed.
-        static Dictionary<string, KeyValuePair<string, string>> Load()
+        static Dictionary<string, string> Load()
         {
             var path = FilePath;
             if (values != null && loadedFrom == path) return values;
-            values = new Dictionary<string, KeyValuePair<string, string>>();
+            values = new Dictionary<string, string>();
             loadedFrom = path;
             if (!File.Exists(path)) return values;
             foreach (var line in File.ReadAllLines(path, Encoding.UTF8))
             {
                 var parts = line.Split('\t');
-                if (parts.Length != 3) continue;
-                values[Unescape(parts[0])] = new KeyValuePair<string, string>(parts[1], Unescape(parts[2]));
+                if (parts.Length != 2) continue;
+                values[Unescape(parts[0])] = Unescape(parts[1]);
             }
             return values;
         }
@@ -88,7 +61,7 @@ namespace Xamarin.Essentials
         {
             var sb = new StringBuilder();
             foreach (var kv in values)
-                sb.Append(Escape(kv.Key)).Append('\t').Append(kv.Value.Key).Append('\t').Append(Escape(kv.Value.Value)).Append('\n');
+                sb.Append(Escape(kv.Key)).Append('\t').Append(Escape(kv.Value)).Append('\n');
             var tmp = loadedFrom + ".tmp";
             File.WriteAllText(tmp, sb.ToString(), new UTF8Encoding(false));
             if (File.Exists(loadedFrom)) File.Replace(tmp, loadedFrom, null);
