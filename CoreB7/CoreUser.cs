@@ -109,7 +109,8 @@ namespace CoreB7
 
         /// <summary>
         /// Sends the rows changed since their last sync, by table, and the synced settings changed
-        /// since the last sync; takes the settings the server holds newer. Returns what the server
+        /// since the last sync; takes the settings the server holds newer, only those that sync
+        /// (CoreUserConfig.User_App_Cache_Sync_Possible). Returns what the server
         /// holds new since the last sync, by table (the rows sent among them, with their server ids),
         /// or null when the sync failed.
         /// </summary>
@@ -135,12 +136,16 @@ namespace CoreB7
             {
                 return null;
             }
-            JObject Settings_New = (JObject)Answer["Settings"];
-            foreach (JProperty Setting in Settings_New.Properties())
+            bool Settings_Taken = false;
+            foreach (JProperty Setting in ((JObject)Answer["Settings"]).Properties())
             {
-                CorePreferences.Set(Setting.Name, Setting.Value.ToString(Formatting.None));
+                if (CoreUserConfig.User_App_Cache_Sync_Possible.ContainsKey(Setting.Name))
+                {
+                    CorePreferences.Set(Setting.Name, Setting.Value.ToString(Formatting.None));
+                    Settings_Taken = true;
+                }
             }
-            if (Settings_New.Count > 0)
+            if (Settings_Taken)
             {
                 CoreRun.Set_Culture();
             }

@@ -29,13 +29,15 @@ namespace BMI.Tests
             AppDriver.Start();
             Assert.True(AdNetwork.IsStarted && Has_Banner((pageMain)AppDriver.Current_Page));
 
+            ((IMenuItemController)pageMain.thisMain.ToolbarItems.Single()).Activate();
+            Assert.Equal("The purchase was not completed.", AppDriver.Answer(true));
             CoreMenu.Navigate_To("menu_noads");
             Assert.Equal("The purchase was not completed.", AppDriver.Answer(true));
             var Settings = AppDriver.Open<pageSettings>("menu_settings");
             Assert.True(MenuSettingsTests.Tap(Settings, "menu_restore_noads"));
             Assert.Equal("No purchase was found to restore.", AppDriver.Answer(true));
 
-            Assert.Equal(new[] { "YOUR_PLAY_STORE_PACKAGE.noads1" }, StoreBilling.PurchaseRequests);
+            Assert.Equal(new[] { "YOUR_PLAY_STORE_PACKAGE.noads1", "YOUR_PLAY_STORE_PACKAGE.noads1" }, StoreBilling.PurchaseRequests);
             Assert.True(Has_Banner(pageMain.thisMain) && Menu_Has_No_Ads() && AppDriver.View<ButtonCell>(Settings, "Remove_Ads_Button").IsVisible);
         }
 

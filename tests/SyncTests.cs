@@ -62,6 +62,8 @@ namespace BMI.Tests
             Assert.Equal("Anna", (string)Account.Tables["person_list"].Values.Single().Row_Data["Person_Name"]);
             Assert.Equal(81, (double)Account.Tables["bmi_history"].Values.Single().Row_Data["BMI_History_UserWeightInKG"]);
 
+            // A setting that does not sync, put on the server by another client, is not taken.
+            Account.Settings["Purchase_No_Ads"] = new ApiServer.Server_Setting { Value = true, Setting_Change = ++Account.Change_Count };
             AppDriver.Start();
             Add_Person("Bert");
             Sign_In("anna@example.com", "secret");
@@ -71,6 +73,7 @@ namespace BMI.Tests
             var History = CoreDB.Query<table_bmi_history>("select * from bmi_history where Person_ID=? and BMI_History_Status_For_Server=?", Persons[0].Person_ID, "Active");
             Assert.Equal(81, History.Single().BMI_History_UserWeightInKG);
             Assert.False(CoreRun.Get<bool>("Notification_Vibrate"));
+            Assert.False(CorePreferences.ContainsKey("Purchase_No_Ads") || CrossCoreAds.HideAds());
 
             var Person_Page = AppDriver.Open<pagePerson>("menu_person");
             Person_Page.Person_Edit_Show(Persons[0]);

@@ -623,6 +623,7 @@ namespace BMI_CAPP.ic_page
         private void ToolbarItem_Clicked(object sender, EventArgs e)
         {
             CoreLog.debug("Purchase_No_Ads_State " + CoreBilling.Purchase_No_Ads());
+            CoreMenu.Navigate_To("menu_noads");
         }
 
 	}
