@@ -28,15 +28,17 @@ namespace CoreB7
     }
 
     /// <summary>
-    /// A banner of the ad network: the platform's banner unit is loaded when it is created.
+    /// A banner of the ad network: the platform's banner unit is loaded when it is created. Each
+    /// request to the ad network says whether the user allows personalized ads (Ads_Personalized).
     /// </summary>
     public class AdsBanner : ContentView
     {
         public AdsBanner()
         {
             string Ad_Unit_Id = CoreAdsHelper.Platform_Unit(CoreAdsConfig.Admob_Banner_AdUnitId_Android, CoreAdsConfig.Admob_Banner_AdUnitId_iOS);
-            CoreLog.debug("AdsBanner load " + Ad_Unit_Id, false);
-            AdNetwork.LoadBanner(Ad_Unit_Id);
+            bool Personalized = CoreRun.Get<bool>("Ads_Personalized");
+            CoreLog.debug("AdsBanner load " + Ad_Unit_Id + " personalized " + Personalized, false);
+            AdNetwork.LoadBanner(Ad_Unit_Id, Personalized);
         }
     }
 
@@ -47,8 +49,9 @@ namespace CoreB7
         /// </summary>
         public static void Start()
         {
-            CoreLog.debug("CoreAdsHelper Start", false);
-            AdNetwork.Start(Platform_Unit(CoreAdsConfig.Admob_Banner_AdUnitId_Android, CoreAdsConfig.Admob_Banner_AdUnitId_iOS));
+            bool Personalized = CoreRun.Get<bool>("Ads_Personalized");
+            CoreLog.debug("CoreAdsHelper Start personalized " + Personalized, false);
+            AdNetwork.Start(Platform_Unit(CoreAdsConfig.Admob_Banner_AdUnitId_Android, CoreAdsConfig.Admob_Banner_AdUnitId_iOS), Personalized);
         }
 
         /// <summary>
@@ -57,8 +60,9 @@ namespace CoreB7
         public static void Show_Interstitial()
         {
             string Ad_Unit_Id = Platform_Unit(CoreAdsConfig.Admob_Interstitial_AdUnitId_Android, CoreAdsConfig.Admob_Interstitial_AdUnitId_iOS);
-            CoreLog.debug("CoreAdsHelper Show_Interstitial " + Ad_Unit_Id, false);
-            AdNetwork.ShowInterstitial(Ad_Unit_Id);
+            bool Personalized = CoreRun.Get<bool>("Ads_Personalized");
+            CoreLog.debug("CoreAdsHelper Show_Interstitial " + Ad_Unit_Id + " personalized " + Personalized, false);
+            AdNetwork.ShowInterstitial(Ad_Unit_Id, Personalized);
         }
 
         internal static string Platform_Unit(string Ad_Unit_Android, string Ad_Unit_iOS)

@@ -13,7 +13,7 @@ namespace BMI.Tests
 {
     public class AdsTests
     {
-        static bool Has_Banner(pageMain Main)
+        internal static bool Has_Banner(pageMain Main)
         {
             var Banner_Layout = AppDriver.View<StackLayout>(Main, "AdBannerLayout");
             return SpinWait.SpinUntil(() => Banner_Layout.Children.OfType<AdsBanner>().Any(), 5000) && Banner_Layout.Parent != null;

@@ -50,6 +50,9 @@ namespace BMI.Tests
         static System.Collections.Generic.List<SwitchCell> Switches() =>
             Cells(AppDriver.Open<pageSettingsGeneral>("settingGeneral")).Concat(Cells(AppDriver.Open<pageSettingsNotification>("menu_notification"))).OfType<SwitchCell>().ToList();
 
+        static SwitchCell General_Switch(string Title_Key) =>
+            Cells(AppDriver.Open<pageSettingsGeneral>("settingGeneral")).OfType<SwitchCell>().Single(Cell => Cell.Title == Translator.Instance[Title_Key]);
+
         static string Language_Shown() => AppDriver.View<CommandCell>(AppDriver.Open<pageSettingsGeneral>("settingGeneral"), "Language_Change").ValueText;
 
         [Fact]
@@ -74,6 +77,48 @@ namespace BMI.Tests
             AppDriver.Open<pageMain>("menu_home");
             AppDriver.View<Entry>(Main, "UserWeightKGEntry").Text = "80";
             Assert.Equal("24,7", AppDriver.View<Entry>(Main, "BMIEntry").Text);
+        }
+
+        [Fact]
+        public void Diagnostic_data_switch_decides_whether_exceptions_reach_the_error_service()
+        {
+            string Data_Folder = AppDriver.Start();
+            Services.Sentry.SentrySdk.Clear();
+            CoreB7.debug.CoreExceptionHandler.SentryException(new System.InvalidOperationException("off by default"));
+            General_Switch("Send_Diagnostic_Data_To_Developers").On = true;
+            AppDriver.Start(Data_Folder);
+            var Sent = new System.InvalidOperationException("on");
+            CoreB7.debug.CoreExceptionHandler.SentryException(Sent);
+            Assert.Same(Sent, Assert.Single(Services.Sentry.SentrySdk.Captured));
+        }
+
+        [Fact]
+        public void Advertice_switch_off_keeps_the_promo_layer_away()
+        {
+            string Data_Folder = AppDriver.Start();
+            General_Switch("Advertice").On = false;
+            CoreRun.Save<int>("App_Start_Count", 4);
+            AppDriver.Start(Data_Folder);
+            Assert.IsType<pageMain>(AppDriver.Current_Page);
+            Assert.Empty(CoreViewmodel.CoreLayerNavigation_Instance.Open_Layers);
+        }
+
+        [Fact]
+        public void Personalized_ads_switch_is_handed_to_each_ad_request()
+        {
+            string Data_Folder = AppDriver.Start();
+            General_Switch("Ads_Personalized").On = true;
+            CoreRun.Save<int>("App_Start_Count", 1);
+            Services.Ads.AdNetwork.Reset();
+            AppDriver.Start(Data_Folder);
+            Assert.True(AdsTests.Has_Banner(pageMain.thisMain) && Services.Ads.AdNetwork.InterstitialShowCount == 1);
+            Assert.Equal(new[] { true, true, true }, Services.Ads.AdNetwork.Personalized);
+
+            General_Switch("Ads_Personalized").On = false;
+            Services.Ads.AdNetwork.Reset();
+            AppDriver.Start(Data_Folder);
+            Assert.True(AdsTests.Has_Banner(pageMain.thisMain));
+            Assert.Equal(new[] { false, false }, Services.Ads.AdNetwork.Personalized);
         }
     }
 }

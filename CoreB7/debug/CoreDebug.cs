@@ -61,14 +61,18 @@ namespace CoreB7.debug
     }
 
     /// <summary>
-    /// Reports exceptions: each one is written to standard error and handed to the error service.
+    /// Reports exceptions: each one is written to standard error and, while the user allows
+    /// diagnostic data (Diagnostic_Data_Send), handed to the error service.
     /// </summary>
     public static class CoreExceptionHandler
     {
         public static void SentryException(Exception Exception_In, bool Show_Message = false)
         {
             Console.Error.WriteLine("CoreExceptionHandler " + Exception_In);
-            Services.Sentry.SentrySdk.CaptureException(Exception_In);
+            if (CoreRun.Get<bool>("Diagnostic_Data_Send"))
+            {
+                Services.Sentry.SentrySdk.CaptureException(Exception_In);
+            }
         }
 
         public static void CurrentDomainOnUnhandledException(object sender, UnhandledExceptionEventArgs e)

@@ -8,7 +8,8 @@ namespace CoreB7.manager
     /// <summary>
     /// Shows at most one promo layer that is due when a page appears, once per app start: every
     /// fifth start one of the promo layers in turn (rating, registration, app recommendations,
-    /// no-ads), on the other even starts an interstitial ad. A layer whose flag is off, or that
+    /// no-ads) while the user allows advertising (Mobile_Device_Allowed_Commercial), on the other
+    /// even starts an interstitial ad. A layer whose flag is off, or that
     /// does not apply (signed in, ads removed), is not shown. Layer_Facebook_Show has no layer of
     /// its own; the app keeps it off.
     /// </summary>
@@ -35,6 +36,10 @@ namespace CoreB7.manager
                 LayerPage Layer = null;
                 if (App_Start_Count % 5 == 0)
                 {
+                    if (!CoreRun.Get<bool>("Mobile_Device_Allowed_Commercial"))
+                    {
+                        return;
+                    }
                     switch (App_Start_Count / 5 % 4)
                     {
                         case 1:
