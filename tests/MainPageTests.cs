@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using BMI_CAPP.ic_layer;
 using BMI_CAPP.ic_page;
@@ -50,7 +51,9 @@ namespace BMI.Tests
             View<Entry>("UserWeightKGEntry").Text = "81";
             Assert.Equal("25", View<Entry>("BMIEntry").Text);
             Assert.Equal("Normal weight", View<Label>("BMI_State_Text").Text);
-            View<Picker>("UserWeightPicker").SelectedIndex = 1;
+            var Unit_Icon = MenuSettingsTests.All(Main).OfType<Image>().Single(Icon => (Icon.Source as FileImageSource)?.File == "ic_unit.png");
+            ((TapGestureRecognizer)Unit_Icon.GestureRecognizers[0]).SendTapped(Unit_Icon);
+            Assert.Equal("lb", View<Picker>("UserWeightPicker").SelectedItem);
             View<Entry>("UserWeightLBEntry").Text = "220";
             Assert.Equal("30.8", View<Entry>("BMIEntry").Text);
             Assert.Equal(Color.FromHex("#E24D35"), View<Label>("BMI_State_Text").TextColor);

@@ -13,7 +13,7 @@ namespace BMI.Tests
 {
     public class MenuSettingsTests
     {
-        static System.Collections.Generic.IEnumerable<Element> All(Element E) => new[] { E }.Concat(((IElementController)E).LogicalChildren.SelectMany(All));
+        internal static System.Collections.Generic.IEnumerable<Element> All(Element E) => new[] { E }.Concat(((IElementController)E).LogicalChildren.SelectMany(All));
 
         internal static System.Collections.Generic.IEnumerable<CellBase> Cells(Page Page) =>
             All(Page).OfType<SettingsView>().SelectMany(View => View.Sections).SelectMany(Section => Section.Cells);
@@ -25,6 +25,12 @@ namespace BMI.Tests
         public void Menu_entries_open_their_pages_and_links_and_back_closes_a_layer_first()
         {
             AppDriver.Start();
+            var Menu = (ITemplatedItemsView<Cell>)CoreB7.page.indexDefault.thisIndex.Menu_ListView;
+            Assert.Equal("BMI Calculator", CoreB7.page.indexDefault.thisIndex.Flyout.Title);
+            Assert.Empty(All(Menu.TemplatedItems.GetGroup(0).HeaderContent).OfType<Label>());
+            var Home = All(((ViewCell)Menu.TemplatedItems.GetGroup(0)[0]).View).ToList();
+            Assert.Equal(("fas-home", "Home"), (Home.OfType<Plugin.Iconize.IconImage>().Single().Icon, Home.OfType<Label>().Single().Text));
+            Assert.Equal(Color.FromHex("#404040"), Home.OfType<Label>().Single().TextColor);
             Browser.Clear(); Launcher.Clear(); Email.Clear(); Share.Clear();
             foreach (var (Id, Type) in new[] { ("menu_bmi_calculator", typeof(pageBMI_Calculator)), ("menu_bmi_history", typeof(pageBMIHistory)), ("menu_bmi_stats", typeof(pageBMIStats)), ("menu_person", typeof(pagePerson)), ("menu_notification", typeof(pageSettingsNotification)) })
                 Assert.IsType(Type, AppDriver.Open<Page>(Id));

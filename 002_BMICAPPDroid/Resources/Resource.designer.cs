@@ -23,9 +23,12 @@ namespace BMI_CAPP.Droid
             public const int bmi_chart_w__2 = 0x7f02000f;
             public const int bmi_chart_w__3 = 0x7f020010;
             public const int bmi_launcher_icon = 0x7f020011;
-            public const int ic_unit = 0x7f020012;
-            public const int noads = 0x7f020013;
-            public const int notification_icon = 0x7f020014;
+            public const int default_user_d = 0x7f020012;
+            public const int default_user_m = 0x7f020013;
+            public const int default_user_w = 0x7f020014;
+            public const int ic_unit = 0x7f020015;
+            public const int noads = 0x7f020016;
+            public const int notification_icon = 0x7f020017;
         }
 
         public partial class Mipmap

@@ -26,11 +26,11 @@ static class Program
         }
 
         Console.WriteLine("Page: " + page.GetType().Name + ", title \"" + page.Title + "\"");
-        Console.WriteLine("Menu:");
+        Console.WriteLine("Menu \"" + frame?.Flyout.Title + "\":");
         foreach (var section in CoreViewmodel.CoreMenu_Instance.MenuList)
         {
-            Console.WriteLine("  " + section.Heading);
-            foreach (var item in section) Console.WriteLine("    " + item.Title + " (" + item.Id + ")");
+            Console.WriteLine("  ----");
+            foreach (var item in section) Console.WriteLine("    [" + item.Icon + "] " + item.Title + " (" + item.Id + ")");
         }
         Console.WriteLine("Visible frames:");
         foreach (var field in page.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))

@@ -620,6 +620,12 @@ namespace BMI_CAPP.ic_page
             CoreAlert.Snackbar(Translator.Instance["Amount_To_Clipboard"] , 2000);
         }
 
+        // The unit icon switches the weight to the other unit (Kg, lb), as the picker does.
+        private void GetUnits_Tapped(object sender, EventArgs e)
+        {
+            UserWeightPicker.SelectedIndex = UserWeightPicker.SelectedIndex == 0 ? 1 : 0;
+        }
+
         private void ToolbarItem_Clicked(object sender, EventArgs e)
         {
             CoreLog.debug("Purchase_No_Ads_State " + CoreBilling.Purchase_No_Ads());
