@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Threading;
 using Plugin.FirebasePushNotification;
 using Plugin.LocalNotification;
 using Plugin.LocalNotification.AndroidOption;
@@ -74,7 +73,7 @@ namespace CoreB7
     public static class CoreNotification_Received
     {
         static readonly long[] Vibration_Pattern = { 0, 300, 200, 300 };
-        static int Notification_Id_Last = 0;
+        static readonly object Notification_Id_Lock = new object();
 
         public static void Received(FirebasePushNotificationDataEventArgs Push_Event)
         {
@@ -88,7 +87,7 @@ namespace CoreB7
                 }
                 NotificationRequest Request = new NotificationRequest
                 {
-                    NotificationId = Interlocked.Increment(ref Notification_Id_Last),
+                    NotificationId = Notification_Id_Next(),
                     Title = Data_Text(Push_Event.Data, "title"),
                     Description = Data_Text(Push_Event.Data, "body"),
                     ReturningData = Data_Text(Push_Event.Data, "page"),
@@ -110,6 +109,20 @@ namespace CoreB7
             catch (Exception ex)
             {
                 CoreExceptionHandler.SentryException(ex);
+            }
+        }
+
+        /// <summary>
+        /// The next notification id; the last one is kept with the stored values, so a new process
+        /// does not reuse an id still shown on the device.
+        /// </summary>
+        static int Notification_Id_Next()
+        {
+            lock (Notification_Id_Lock)
+            {
+                int Notification_Id = CoreRun.Get<int>("Notification_Id_Last") + 1;
+                CoreRun.Save<int>("Notification_Id_Last", Notification_Id);
+                return Notification_Id;
             }
         }
 

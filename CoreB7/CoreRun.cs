@@ -57,6 +57,7 @@ namespace CoreB7
             { "Push_Token", "" },
             { "Purchase_No_Ads", false },
             { "App_Start_Count", 0 },
+            { "Notification_Id_Last", 0 },
             { "Cache_Version", 0 },
             { "Ads_Personalized", false },
             { "Diagnostic_Data_Send", false }

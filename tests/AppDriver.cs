@@ -2,6 +2,7 @@
 // pages through the menu, presses buttons and answers dialogs.
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Android.Runtime;
 using BMI_CAPP.Droid;
@@ -26,14 +27,20 @@ namespace BMI.Tests
         {
             Data_Folder ??= Path.Combine(Path.GetTempPath(), "bmi_test_" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("BMI_DATA_DIR", Data_Folder);
-            // A new process: nothing is started, and the services hold no handlers of the one before.
+            // A new process: nothing is started, the services hold no handlers of the one before, and
+            // the notifications' counters start again.
             CoreRun.Started = false;
             Host.Alerts.Clear();
             Forget_Handlers(Plugin.FirebasePushNotification.CrossFirebasePushNotification.Current);
             Forget_Handlers(Plugin.LocalNotification.NotificationCenter.Current);
             Forget_Handlers(BMI_CAPP.ic_pagemodel.Pagemodel_Holder.Pagemodel_Global_Instance);
+            foreach (FieldInfo Field in typeof(CoreNotification_Received).GetFields(BindingFlags.Static | BindingFlags.NonPublic).Where(Field => !Field.IsInitOnly))
+            {
+                Field.SetValue(null, Activator.CreateInstance(Field.FieldType));
+            }
             new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer).OnCreate();
-            Activity = new MainActivity();
+            // The home screen's launcher opens the activity marked MainLauncher.
+            Activity = (MainActivity)Activator.CreateInstance(typeof(MainActivity).Assembly.GetTypes().Single(Type => Type.GetCustomAttribute<Android.App.ActivityAttribute>()?.MainLauncher == true));
             Activity.PerformCreate(null);
             return Data_Folder;
         }

@@ -31,8 +31,9 @@ namespace BMI.Tests
             AppDriver.Start(Data_Folder);
             var Rows_Again = Read_History(Database_Path);
 
+            // The times are stored as UTC ticks and read back without a kind.
             Assert.Equal(Timestamps.Select(Timestamp => DateTimeOffset.FromUnixTimeSeconds(Timestamp).UtcDateTime).OrderBy(Time => Time),
-                Rows.Select(Row => Row.BMI_History_Insert_DateTime.ToUniversalTime()).OrderBy(Time => Time));
+                Rows.Select(Row => Row.BMI_History_Insert_DateTime).OrderBy(Time => Time));
             Assert.All(Rows, Row =>
             {
                 Assert.Equal(0, Row.Person_ID);

@@ -64,5 +64,14 @@ namespace BMI.Tests
             Cells[0].On = false; // push notifications off
             Assert.Empty(Receive(new Dictionary<string, object> { { "title", "Hidden" } }));
         }
+
+        [Fact]
+        public void A_push_in_a_new_process_gets_a_notification_id_not_used_before()
+        {
+            string Data_Folder = AppDriver.Start();
+            var Before = Receive(new Dictionary<string, object> { { "title", "First" } }).Concat(Receive(new Dictionary<string, object> { { "title", "Second" } })).Select(Shown => Shown.NotificationId).ToList();
+            AppDriver.Start(Data_Folder);
+            Assert.DoesNotContain(Receive(new Dictionary<string, object> { { "title", "Third" } }).Last().NotificationId, Before);
+        }
     }
 }

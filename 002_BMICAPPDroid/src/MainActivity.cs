@@ -19,7 +19,7 @@ namespace BMI_CAPP.Droid
     /// SingleTask keeps one activity instance, so notification taps arrive through OnNewIntent
     /// instead of creating a new activity; orientation and size changes do not recreate it.
     /// </summary>
-    [Activity(Icon = "@mipmap/bmi_launcher", Theme = "@style/MainTheme", ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.ScreenSize, LaunchMode = LaunchMode.SingleTask)]
+    [Activity(Icon = "@mipmap/bmi_launcher", Theme = "@style/MainTheme", MainLauncher = true, ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.ScreenSize, LaunchMode = LaunchMode.SingleTask)]
     public class MainActivity : Xamarin.Forms.Platform.Android.FormsAppCompatActivity
     {
         protected override void OnCreate(Bundle savedInstanceState)

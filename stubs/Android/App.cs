@@ -17,6 +17,8 @@ namespace Android.App
     {
         public string Icon { get; set; }
         public string Theme { get; set; }
+        /// <summary>The activity the home screen's launcher opens.</summary>
+        public bool MainLauncher { get; set; }
         public ConfigChanges ConfigurationChanges { get; set; }
         public LaunchMode LaunchMode { get; set; }
     }

@@ -1,4 +1,4 @@
-// The start example: does what Android does when the user opens the app (application, then activity), then prints what the first screen holds.
+// The start example: does what Android does when the user opens the app (application, then the launcher activity), then prints what the first screen holds.
 // The data folder (database, preferences) is the Xamarin.Essentials stand-in's FileSystem.AppDataDirectory: set BMI_DATA_DIR to choose it.
 using System;
 using System.Linq;
@@ -13,7 +13,9 @@ static class Program
     {
         var application = new BMI_CAPP.Droid.MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
         application.OnCreate();
-        var activity = new BMI_CAPP.Droid.MainActivity();
+        // The launcher opens the activity marked MainLauncher.
+        var activity = (Android.App.Activity)Activator.CreateInstance(typeof(BMI_CAPP.Droid.MainApplication).Assembly.GetTypes()
+            .Single(type => type.GetCustomAttribute<Android.App.ActivityAttribute>()?.MainLauncher == true));
         activity.PerformCreate(null);
 
         // indexDefault: the side menu beside a navigation page whose current page is the home page.
