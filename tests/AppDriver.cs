@@ -1,6 +1,7 @@
 // Test helper: plays Android and the person using the phone — starts the app on a data folder, shows
 // pages through the menu, presses buttons and answers dialogs.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -18,6 +19,15 @@ namespace BMI.Tests
     public static class AppDriver
     {
         public static MainActivity Activity { get; private set; }
+
+        /// <summary>
+        /// The phone's language is English, whatever the machine running the tests uses.
+        /// </summary>
+        static AppDriver()
+        {
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.CurrentUICulture = new CultureInfo("en-US");
+        }
 
         /// <summary>
         /// Starts the app as Android does after the process starts: the application, then the
