@@ -9,9 +9,9 @@ namespace CoreB7.manager
     /// Shows at most one promo layer that is due when a page appears, once per app start: every
     /// fifth start one of the promo layers in turn (rating, registration, app recommendations,
     /// no-ads) while the user allows advertising (Mobile_Device_Allowed_Commercial), on the other
-    /// even starts an interstitial ad. A layer whose flag is off, or that
-    /// does not apply (signed in, ads removed), is not shown. Layer_Facebook_Show has no layer of
-    /// its own; the app keeps it off.
+    /// even starts an interstitial ad. A layer whose flag is off, or that does not apply (signed
+    /// in, ads removed), is not shown. Layer_Facebook_Show has no layer of its own; the app keeps
+    /// it off.
     /// </summary>
     public class CoreLayer_Manager
     {

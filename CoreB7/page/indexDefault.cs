@@ -8,7 +8,8 @@ namespace CoreB7.page
 {
     /// <summary>
     /// The frame of the app: the side menu of CoreMenu_Instance.MenuList (sections apart by a line,
-    /// each entry its icon and title in its colour), and the home page in a navigation page beside it. Tapping a menu entry navigates to its Id.
+    /// each entry its icon and title in its colour), and the home page in a navigation page beside
+    /// it. Tapping a menu entry navigates to its Id.
     /// </summary>
     public class indexDefault : FlyoutPage
     {
