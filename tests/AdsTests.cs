@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Threading;
 using AiForms.Renderers;
 using BMI_CAPP.ic_page;
 using CoreB7;
@@ -13,10 +12,14 @@ namespace BMI.Tests
 {
     public class AdsTests
     {
-        internal static bool Has_Banner(pageMain Main)
+        /// <summary>
+        /// The banner is in place as soon as the page is built; the ad network takes it only on the
+        /// main thread.
+        /// </summary>
+        internal static bool Has_Banner(Page Page)
         {
-            var Banner_Layout = AppDriver.View<StackLayout>(Main, "AdBannerLayout");
-            return SpinWait.SpinUntil(() => Banner_Layout.Children.OfType<AdsBanner>().Any(), 5000) && Banner_Layout.Parent != null;
+            var Banner_Layout = AppDriver.View<StackLayout>(Page, "AdBannerLayout");
+            return Banner_Layout.Children.OfType<AdsBanner>().Any() && Banner_Layout.Parent != null;
         }
 
         static bool Menu_Has_No_Ads() => CoreViewmodel.CoreMenu_Instance.MenuList.SelectMany(Section => Section).Any(Item => Item.Id == "menu_noads");

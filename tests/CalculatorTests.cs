@@ -39,7 +39,9 @@ namespace BMI.Tests
         public void Calculator_gives_bmi_band_and_table_in_both_units_and_keeps_the_input()
         {
             string Folder = AppDriver.Start();
-            var F = Form(AppDriver.Open<pageBMI_Calculator>("menu_bmi_calculator"));
+            var Page = AppDriver.Open<pageBMI_Calculator>("menu_bmi_calculator");
+            Assert.True(AdsTests.Has_Banner(Page));
+            var F = Form(Page);
             int Errors = Services.Sentry.SentrySdk.Captured.Count;
 
             Type(F, "UserAgeEntry", "30");

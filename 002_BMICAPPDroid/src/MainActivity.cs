@@ -65,8 +65,10 @@ namespace BMI_CAPP.Droid
                 CorePerformance.Track("MainActivity OnCreate Forms9Patch", false);
 
                 // Registered before LoadApplication so exceptions during app startup are reported
-                // too.
+                // too; once per process, as a new activity in the same process comes here again.
+                AppDomain.CurrentDomain.UnhandledException -= CoreExceptionHandler.CurrentDomainOnUnhandledException;
                 AppDomain.CurrentDomain.UnhandledException += CoreExceptionHandler.CurrentDomainOnUnhandledException;
+                System.Threading.Tasks.TaskScheduler.UnobservedTaskException -= CoreExceptionHandler.TaskSchedulerOnUnobservedTaskException;
                 System.Threading.Tasks.TaskScheduler.UnobservedTaskException += CoreExceptionHandler.TaskSchedulerOnUnobservedTaskException;
                             
                 CoreAdsHelper.Start();

@@ -22,6 +22,11 @@ namespace BMI_CAPP.ic_helper
           default(IEnumerable),
           propertyChanged: OnItemsSourceChanged);
 
+        public new IList ItemsSource
+        {
+            get { return base.ItemsSource; }
+            set { base.ItemsSource = value; SetValue(ItemsSourceProperty, value); }
+        }
 
         public CustomPicker()
         {

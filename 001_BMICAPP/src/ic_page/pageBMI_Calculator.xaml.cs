@@ -54,11 +54,11 @@ namespace BMI_CAPP.ic_page
                 if (!CrossCoreAds.HideAds())
                 {
                     //########## ค่อยๆโหลด Banner Ads ลงไปทีหลัง ###############
-                    Task.Run(async () => 
+                    Device.BeginInvokeOnMainThread(() => 
                     {
-                        // This runs on a background task, so the catch below does not see
-                        // exceptions thrown here. The banner's 75 height matches the fixed bottom
-                        // grid row.
+                        // Views are created and added on the UI thread only; this runs there once
+                        // the page is built, so the catch below does not see exceptions thrown
+                        // here. The banner's 75 height matches the fixed bottom grid row.
                         CoreB7.debug.CorePerformance.Track("pageBMI_Calculator Ads Banner Background", true);
                         //สร้าง Ads Banner
                         var s = new AdsBanner()

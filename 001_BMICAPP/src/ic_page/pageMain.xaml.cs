@@ -102,8 +102,8 @@ namespace BMI_CAPP.ic_page
 
                 if (CrossCoreAds.HideAds() != true)
                 {
-                    // Ads im Background laden
-                    System.Threading.Tasks.Task.Run(async () =>
+                    // Ads nachladen, auf dem UI-Thread wie jede View
+                    Device.BeginInvokeOnMainThread(() =>
                     {
                         CorePerformance.Track("pageMain Ads Banner Background", true);
                         AdsBanner banner = new AdsBanner()

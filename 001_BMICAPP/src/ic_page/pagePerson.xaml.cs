@@ -294,6 +294,8 @@ namespace BMI_CAPP.ic_page
                 Person_HeightPicker_CustomPicker.SelectedIndex = 0;
 
                 Person_Goal_BMI_DecEntry.Text = "";
+                UserSexGlobal = "m";
+                Refresh_View();
 
                 Person_Button.Text = Translator.Instance["Person_Add_Now"];
                 Person_Delete_Show_StackLayout.IsVisible = false;

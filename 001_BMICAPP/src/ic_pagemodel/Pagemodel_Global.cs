@@ -13,7 +13,7 @@ using Xamarin.Essentials;
 
 namespace BMI_CAPP.ic_pagemodel
 {
-    public class Pagemodel_Global
+    public class Pagemodel_Global : INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;
         void OnPropertyChanged(string propertyName)
