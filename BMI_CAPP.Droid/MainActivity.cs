@@ -36,10 +36,9 @@ namespace BMI_CAPP.Droid
             try
             {
                 CorePerformance.Track("MainActivity OnCreate CoreB7", true);
-                var deviceType = CoreDevice.Android;
                 // Also done in MainApplication; repeated here for launches that reach the activity
                 // first.
-                Config.OverwriteMaster(deviceType);
+                Config.OverwriteMaster(CoreDevice.Android);
                 // Guarded so an existing process reusing the activity does not create a second
                 // core run.
                 if (!CoreRun.Started) new CoreRun();

@@ -29,7 +29,7 @@ namespace BMI_CAPP.Droid
 
             // Configured first, because push handlers may fire with no activity and no core run
             // started.
-            var deviceType = CoreDevice.Android; Config.OverwriteMaster(deviceType);
+            Config.OverwriteMaster(CoreDevice.Android);
 
             CorePerformance.Track("MainApplication OnCreate CrossFirebasePushNotification", true);
             try
@@ -44,7 +44,7 @@ namespace BMI_CAPP.Droid
                 {
                     // Configuration is redone when the event fires before MainActivity has started
                     // the core run.
-                    if (!CoreRun.Started) { var _deviceType = CoreDevice.Android; Config.OverwriteMaster(_deviceType); }
+                    if (!CoreRun.Started) Config.OverwriteMaster(CoreDevice.Android);
                     CoreNotification_Center.Notification_Token_CoU(p);
                 };
                 // Subscribed once per process; MainActivity feeds taps in through
@@ -52,7 +52,7 @@ namespace BMI_CAPP.Droid
                 NotificationCenter.Current.NotificationTapped += e => { CoreNotification_Open.Delegate(e); };
                 CrossFirebasePushNotification.Current.OnNotificationReceived += (s, p) =>
                 {
-                    if (!CoreRun.Started) { var _deviceType = CoreDevice.Android; Config.OverwriteMaster(_deviceType); }
+                    if (!CoreRun.Started) Config.OverwriteMaster(CoreDevice.Android);
                     CoreNotification_Received.Received(p);
                 };
             }
