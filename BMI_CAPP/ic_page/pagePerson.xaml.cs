@@ -152,21 +152,21 @@ namespace BMI_CAPP.ic_page
             if (UserSexGlobal == "w")
             {
                 // The selected sex button is highlighted and the other two are greyed out.
-                Person_Sex_Woman.BackgroundColor = Color.FromHex("364756");
+                Person_Sex_Woman.BackgroundColor = (Color)Application.Current.Resources["colorSexActive"];
                 Person_Sex_Man.BackgroundColor = Color.Gray;
                 Person_Sex_Divers.BackgroundColor = Color.Gray;
             }
             else if (UserSexGlobal == "m")
             {
                 Person_Sex_Woman.BackgroundColor = Color.Gray;
-                Person_Sex_Man.BackgroundColor = Color.FromHex("364756");
+                Person_Sex_Man.BackgroundColor = (Color)Application.Current.Resources["colorSexActive"];
                 Person_Sex_Divers.BackgroundColor = Color.Gray;
             }
             else
             {
                 Person_Sex_Woman.BackgroundColor = Color.Gray;
                 Person_Sex_Man.BackgroundColor = Color.Gray;
-                Person_Sex_Divers.BackgroundColor = Color.FromHex("364756");
+                Person_Sex_Divers.BackgroundColor = (Color)Application.Current.Resources["colorSexActive"];
             }
         }
 
