@@ -1,44 +1,7 @@
-using System;
-using System.Diagnostics.CodeAnalysis;
-using AiForms.Renderers;
 using System.Collections.Generic;
-using System.IO;
 using Xamarin.Forms;
-using CoreB7.helper;
-using static Xamarin.Essentials.Permissions;
-using CoreB7;
 using CoreB7.layer;
-using Xamarin.Essentials;
-using System.Runtime.CompilerServices;
-using System.Security.Cryptography;
-using System.Net.NetworkInformation;
-using System.Net.Sockets;
-using System.Runtime.Serialization.Formatters;
-
-using System.Windows;
-using System.Runtime.ConstrainedExecution;
-using System.Runtime.ExceptionServices;
-using System.Runtime.InteropServices;
-using System.Security.Principal;
-using System.Security.Permissions;
-
-using Color = Xamarin.Forms.Color;
-using Application = Xamarin.Forms.Application;
-using Device = Xamarin.Forms.Device;
-using EventArgs = System.EventArgs;
-using Frame = Xamarin.Forms.Frame;
-using Image = Xamarin.Forms.Image;
-using Label = Xamarin.Forms.Label;
-using ListBox = Xamarin.Forms.ListView;
-using Path = System.IO.Path;
-using Point = Xamarin.Forms.Point;
-using Size = Xamarin.Forms.Size;
-using TextAlignment = Xamarin.Forms.TextAlignment;
-using TextBox = Xamarin.Forms.Entry;
-using ToolBar = Xamarin.Forms.ToolbarItem;
 using static CoreB7.CoreViewmodel;
-using SettingsView = AiForms.Renderers.SettingsView;
-using View = Xamarin.Forms.View;
 
 
 namespace BMI_CAPP.ic_page
