@@ -406,87 +406,87 @@ namespace BMI_CAPP.ic_class
             double OverAllWidthPX = 12.5;
 
             double TargetWidthPX = 0;
-            double HalfWidth = 0;
+            double BandWidth = 0;
 
             TargetWidthPX = TargetWidthPX + 1.125;
 
             if (BMI_Calculated_Level >= -3)
             {
-               HalfWidth = .931;
-               TargetWidthPX = TargetWidthPX + HalfWidth;
+               BandWidth = .931;
+               TargetWidthPX = TargetWidthPX + BandWidth;
                if (BMI_Calculated_Level == -3)
                {
-                  TargetWidthPX = TargetWidthPX - (HalfWidth / 2);
+                  TargetWidthPX = TargetWidthPX - (BandWidth / 2);
                }
             }
 
             if (BMI_Calculated_Level >= -2)
             {
-               HalfWidth = .903;
-               TargetWidthPX = TargetWidthPX + HalfWidth;
+               BandWidth = .903;
+               TargetWidthPX = TargetWidthPX + BandWidth;
                if (BMI_Calculated_Level == -2)
                {
-                  TargetWidthPX = TargetWidthPX - HalfWidth / 2;
+                  TargetWidthPX = TargetWidthPX - BandWidth / 2;
                }
             }
 
             if (BMI_Calculated_Level >= -1)
             {
-               HalfWidth = .903;
-               TargetWidthPX = TargetWidthPX + HalfWidth;
+               BandWidth = .903;
+               TargetWidthPX = TargetWidthPX + BandWidth;
                if (BMI_Calculated_Level == -1)
                {
-                  TargetWidthPX = TargetWidthPX - HalfWidth / 2;
+                  TargetWidthPX = TargetWidthPX - BandWidth / 2;
                }
             }
 
             if (BMI_Calculated_Level >= 0)
             {
-               HalfWidth = 2.944;
-               TargetWidthPX = TargetWidthPX + HalfWidth;
+               BandWidth = 2.944;
+               TargetWidthPX = TargetWidthPX + BandWidth;
                if (BMI_Calculated_Level == 0)
                {
-                  TargetWidthPX = TargetWidthPX - HalfWidth / 2;
+                  TargetWidthPX = TargetWidthPX - BandWidth / 2;
                }
             }
 
             if (BMI_Calculated_Level >= 1)
             {
-               HalfWidth = 1.111;
-               TargetWidthPX = TargetWidthPX + HalfWidth;
+               BandWidth = 1.111;
+               TargetWidthPX = TargetWidthPX + BandWidth;
                if (BMI_Calculated_Level == 1)
                {
-                  TargetWidthPX = TargetWidthPX - HalfWidth / 2;
+                  TargetWidthPX = TargetWidthPX - BandWidth / 2;
                }
             }
 
             if (BMI_Calculated_Level >= 2)
             {
-               HalfWidth = 1.097;
-               TargetWidthPX = TargetWidthPX + HalfWidth;
+               BandWidth = 1.097;
+               TargetWidthPX = TargetWidthPX + BandWidth;
                if (BMI_Calculated_Level == 2)
                {
-                  TargetWidthPX = TargetWidthPX - HalfWidth / 2;
+                  TargetWidthPX = TargetWidthPX - BandWidth / 2;
                }
             }
 
             if (BMI_Calculated_Level >= 3)
             {
-               HalfWidth = 1.111;
-               TargetWidthPX = TargetWidthPX + HalfWidth;
+               BandWidth = 1.111;
+               TargetWidthPX = TargetWidthPX + BandWidth;
                if (BMI_Calculated_Level == 3)
                {
-                  TargetWidthPX = TargetWidthPX - HalfWidth / 2;
+                  TargetWidthPX = TargetWidthPX - BandWidth / 2;
                }
             }
 
             if (BMI_Calculated_Level >= 4)
             {
-               HalfWidth = 1.181;
-               TargetWidthPX = TargetWidthPX + HalfWidth;
+               BandWidth = 1.181;
+               TargetWidthPX = TargetWidthPX + BandWidth;
                if (BMI_Calculated_Level == 4)
                {
-                  TargetWidthPX = TargetWidthPX - HalfWidth / 2;
+                  TargetWidthPX = TargetWidthPX - BandWidth / 2;
                }
             }
 

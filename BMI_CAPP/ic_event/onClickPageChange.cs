@@ -13,10 +13,10 @@ namespace BMI_CAPP.ic_event
       public onClickPageChange()
       {
          // The CommandParameter string is the target page name and is passed on as it is.
-         OnClickPageChange = new Command<string>(NotifyPropertyChanged);
+         OnClickPageChange = new Command<string>(PageChange);
       }
 
-      private void NotifyPropertyChanged(string pageName)
+      private void PageChange(string pageName)
       {
          CoreB7.debug.CoreLog.debug("onClickPageChange click on " + pageName, false);
          CoreB7.CoreMenu.Navigate_To(pageName);

@@ -14,20 +14,21 @@ namespace BMI_CAPP.ic_service
     {
         /// <summary>
         /// With an empty list nothing happens, not even a sync. When a sync runs for a logged-in
-        /// user, the local refresh runs only if the inverted sync result is true.
+        /// user, the local refresh runs only if the sync failed, as a sync that succeeds has
+        /// refreshed the lists itself.
         /// </summary>
         public void Content_Updated(List<string> What_Has_Changed_List, bool Sync_Change = true)
         {
-            bool User_Sync_Was_Ok = true;
+            bool Refresh_Local_Lists = true;
             try
             {
                 if (What_Has_Changed_List.Count > 0)
                 {
                     if (Sync_Change && CoreRun.Get<int>("User_ID") > 0)
                     {
-                        User_Sync_Was_Ok = CoreValue.InvertBool(DependencyService.Get<IUser_Manager>().Sync_User_Data(true));
+                        Refresh_Local_Lists = CoreValue.InvertBool(DependencyService.Get<IUser_Manager>().Sync_User_Data(true));
                     }
-                    if (User_Sync_Was_Ok)
+                    if (Refresh_Local_Lists)
                     {
                         foreach (string Table_Name in What_Has_Changed_List)
                         {
