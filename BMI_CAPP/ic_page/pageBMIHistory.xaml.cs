@@ -84,13 +84,13 @@ namespace BMI_CAPP.ic_page
             Person_Name_Picker.ItemsSource = Pagemodel_Holder.Pagemodel_Global_Instance.Person_List_OC;
             if (CorePreferences.ContainsKey("Person_List_Prefilled"))
             {
-                int restore_sselected_index = CoreRun.Get<int>("Person_List_Prefilled");
+                int restore_selected_index = CoreRun.Get<int>("Person_List_Prefilled");
                 // The stored index is only restored when it still fits the list; with 3 persons,
                 // index 2 is taken but index 3 is skipped, which avoids an out-of-range selection
                 // after a person is removed.
-                if (Pagemodel_Holder.Pagemodel_Global_Instance.Person_List_OC.Count >= restore_sselected_index + 1)
+                if (Pagemodel_Holder.Pagemodel_Global_Instance.Person_List_OC.Count >= restore_selected_index + 1)
                 {
-                    Person_Name_Picker.SelectedIndex = restore_sselected_index;
+                    Person_Name_Picker.SelectedIndex = restore_selected_index;
                 }
             }
         }
@@ -134,14 +134,13 @@ namespace BMI_CAPP.ic_page
                 CoreRun.Save<int>("Person_List_Prefilled", Person_Name_Picker.SelectedIndex);
                 viewmodelPerson_List_Row person = Pagemodel_Holder.Pagemodel_Global_Instance.Person_List_OC[Person_Name_Picker.SelectedIndex];
                 
-                List<table_bmi_history> dbBMIHistory = new List<table_bmi_history>();
                 // The list is reset before the query so the count in the title is 0 when the
                 // person has no active records.
                 BMI_List_Prepare = new List<viewmodelBMI_History>();
                 // Only rows marked "Active" are listed, so rows set to "Delete" disappear on the
                 // next refresh while staying in the table until sync; DESC ordering puts the
                 // newest record first.
-                dbBMIHistory = CoreDB.Query<table_bmi_history>("SELECT * FROM bmi_history where Person_ID=? and BMI_History_Status_For_Server=? order by BMI_History_Insert_DateTime DESC", person.Person_ID, "Active");
+                List<table_bmi_history> dbBMIHistory = CoreDB.Query<table_bmi_history>("SELECT * FROM bmi_history where Person_ID=? and BMI_History_Status_For_Server=? order by BMI_History_Insert_DateTime DESC", person.Person_ID, "Active");
                 if (dbBMIHistory.Count > 0)
                 {
                     List<viewmodelBMI_History> row = new List<viewmodelBMI_History>();

@@ -101,12 +101,12 @@ namespace BMI_CAPP.ic_page
             Person_Name_Picker.ItemsSource = Pagemodel_Holder.Pagemodel_Global_Instance.Person_List_OC;
             if (CorePreferences.ContainsKey("Person_List_Prefilled"))
             {
-                int temp = CoreRun.Get<int>("Person_List_Prefilled");
+                int restore_selected_index = CoreRun.Get<int>("Person_List_Prefilled");
                 // Restores the saved index only if it still exists, e.g. index 2 needs at least 3
                 // people.
-                if (Pagemodel_Holder.Pagemodel_Global_Instance.Person_List_OC.Count >= temp + 1)
+                if (Pagemodel_Holder.Pagemodel_Global_Instance.Person_List_OC.Count >= restore_selected_index + 1)
                 {
-                    Person_Name_Picker.SelectedIndex = temp;
+                    Person_Name_Picker.SelectedIndex = restore_selected_index;
 
                 }
             }
@@ -155,12 +155,11 @@ namespace BMI_CAPP.ic_page
                 // Persists the choice so the next page instance reselects the same person.
                 CoreRun.Save<int>("Person_List_Prefilled", Person_Name_Picker.SelectedIndex);
 
-                viewmodelPerson_List_Row temp_row = Pagemodel_Holder.Pagemodel_Global_Instance.Person_List_OC[Person_Name_Picker.SelectedIndex];
+                viewmodelPerson_List_Row person = Pagemodel_Holder.Pagemodel_Global_Instance.Person_List_OC[Person_Name_Picker.SelectedIndex];
 
 
                 chartView.Chart = null;
                 BMI_History_Stat_Entries_List = new List<ChartEntry>();
-                BMI_History_List_From_DB = new List<table_bmi_history>();
                 // Fresh collections each time, so entries from a previous person or field never
                 // mix in.
                 BMI_History_List_Prepare = new Dictionary<string, viewmodelBMI_History_Stats>();
@@ -184,27 +183,27 @@ namespace BMI_CAPP.ic_page
 
                 // Ascending insert time means a later record on the same date overwrites an
                 // earlier one below.
-                BMI_History_List_From_DB = CoreDB.Query<table_bmi_history>("SELECT * FROM bmi_history where Person_ID=? and BMI_History_Status_For_Server=? order by BMI_History_Insert_DateTime ASC", temp_row.Person_ID, "Active");
+                BMI_History_List_From_DB = CoreDB.Query<table_bmi_history>("SELECT * FROM bmi_history where Person_ID=? and BMI_History_Status_For_Server=? order by BMI_History_Insert_DateTime ASC", person.Person_ID, "Active");
 
 
                 if (BMI_History_List_From_DB.Count > 0)
                 {
                     foreach (var item in BMI_History_List_From_DB)
                     {
-                        var temp_item = classBMI_History.Table_To_Viewmodel(item);
+                        var history = classBMI_History.Table_To_Viewmodel(item);
 
                         // Records are grouped by display date; one chart point per date holding
                         // the last record's values.
-                        if (!BMI_History_List_Prepare.ContainsKey(temp_item.BMI_History_Stat_Date))
+                        if (!BMI_History_List_Prepare.ContainsKey(history.BMI_History_Stat_Date))
                         {
                             // The point keeps the first record's timestamp while its values come
                             // from the last record.
-                            BMI_History_List_Prepare.Add(temp_item.BMI_History_Stat_Date, new viewmodelBMI_History_Stats(temp_item.BMI_History_Insert_DateTime));
+                            BMI_History_List_Prepare.Add(history.BMI_History_Stat_Date, new viewmodelBMI_History_Stats(history.BMI_History_Insert_DateTime));
                         }
 
-                        BMI_History_List_Prepare[temp_item.BMI_History_Stat_Date].BMI_History_UserBMI = temp_item.BMI_History_UserBMI;
-                        BMI_History_List_Prepare[temp_item.BMI_History_Stat_Date].BMI_History_UserWeightInKG = temp_item.BMI_History_UserWeightInKG;
-                        BMI_History_List_Prepare[temp_item.BMI_History_Stat_Date].BMI_History_BMI_State = temp_item.BMI_History_BMI_State;
+                        BMI_History_List_Prepare[history.BMI_History_Stat_Date].BMI_History_UserBMI = history.BMI_History_UserBMI;
+                        BMI_History_List_Prepare[history.BMI_History_Stat_Date].BMI_History_UserWeightInKG = history.BMI_History_UserWeightInKG;
+                        BMI_History_List_Prepare[history.BMI_History_Stat_Date].BMI_History_BMI_State = history.BMI_History_BMI_State;
 
                     }
 
@@ -214,29 +213,29 @@ namespace BMI_CAPP.ic_page
 
                     foreach (KeyValuePair<string, viewmodelBMI_History_Stats> entry in BMI_History_List_Prepare)
                     {
-                        var temp_item = entry.Value;
+                        var stats = entry.Value;
 
                         // BMI is the default series, also when no field has been saved yet.
-                        float y_value = float.Parse(temp_item.BMI_History_UserBMI.ToString());
-                        string ValueLabel = temp_item.BMI_History_UserBMI.ToString();
+                        float y_value = (float)stats.BMI_History_UserBMI;
+                        string ValueLabel = stats.BMI_History_UserBMI.ToString();
                         // Only the two buttons write this setting, so the BMI_State branch is
                         // reached only if that value was stored elsewhere.
                         if (CoreRun.Get<string>("BMIStatsSelectedField") == "UserWeightInKG")
                         {
-                            y_value = float.Parse(temp_item.BMI_History_UserWeightInKG.ToString());
-                            ValueLabel = temp_item.BMI_History_UserWeightInKG.ToString("0.#", CoreRun.System_Culture);
+                            y_value = (float)stats.BMI_History_UserWeightInKG;
+                            ValueLabel = stats.BMI_History_UserWeightInKG.ToString("0.#", CoreRun.System_Culture);
                         }
                         else if (CoreRun.Get<string>("BMIStatsSelectedField") == "BMI_State")
                         {
                             // Values go through ToString and back, so parsing depends on the
                             // current culture's number format.
-                            y_value = float.Parse(temp_item.BMI_History_BMI_State.ToString());
-                            ValueLabel = CoreValue.ParseDecimal(temp_item.BMI_History_BMI_State).ToString("0.##", CoreRun.System_Culture);
+                            y_value = float.Parse(stats.BMI_History_BMI_State.ToString());
+                            ValueLabel = CoreValue.ParseDecimal(stats.BMI_History_BMI_State).ToString("0.##", CoreRun.System_Culture);
                         }
 
                         ChartEntry chart_entry = new ChartEntry(y_value)
                         {
-                            Label = temp_item.BMI_History_Stat_Date,
+                            Label = stats.BMI_History_Stat_Date,
                             ValueLabel = ValueLabel,
                             Color = SKColor.Parse("#266489")
                         };

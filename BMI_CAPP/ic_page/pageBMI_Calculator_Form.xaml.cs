@@ -48,10 +48,10 @@ namespace BMI_CAPP.ic_page
             {
                 // A stored picker text is applied only when it still matches one of the picker
                 // items. An unknown value leaves the default index from the constructor.
-                int CountItems = UserHeightPicker.Items.IndexOf(CoreRun.Get<string>("UserHeightPickerPrefilled"));
-                if (CountItems >= 0)
+                int height_index = UserHeightPicker.Items.IndexOf(CoreRun.Get<string>("UserHeightPickerPrefilled"));
+                if (height_index >= 0)
                 {
-                    UserHeightPicker.SelectedIndex = CountItems;
+                    UserHeightPicker.SelectedIndex = height_index;
                 }
             }
 
@@ -64,21 +64,21 @@ namespace BMI_CAPP.ic_page
             // else branch in Calculate_BMI.
             if (UserSexGlobal == "w")
             {
-                UserSexWoman.IconColor = Color.FromHex("364756");
+                UserSexWoman.IconColor = (Color)Application.Current.Resources["colorSexActive"];
                 UserSexMan.IconColor = Color.Gray;
                 UserSexDivers.IconColor = Color.Gray;
             }
             else if (UserSexGlobal == "m")
             {
                 UserSexWoman.IconColor = Color.Gray;
-                UserSexMan.IconColor = Color.FromHex("364756");
+                UserSexMan.IconColor = (Color)Application.Current.Resources["colorSexActive"];
                 UserSexDivers.IconColor = Color.Gray;
             }
             else
             {
                 UserSexWoman.IconColor = Color.Gray;
                 UserSexMan.IconColor = Color.Gray;
-                UserSexDivers.IconColor = Color.FromHex("364756");
+                UserSexDivers.IconColor = (Color)Application.Current.Resources["colorSexActive"];
             }
 
             if (CorePreferences.ContainsKey("UserWeightKGPrefilled"))
@@ -100,10 +100,10 @@ namespace BMI_CAPP.ic_page
 
             if (CorePreferences.ContainsKey("UserWeightPickerPrefilled"))
             {
-                int Indet = UserWeightPicker.Items.IndexOf(CoreRun.Get<string>("UserWeightPickerPrefilled"));
-                if (Indet >= 0)
+                int weight_index = UserWeightPicker.Items.IndexOf(CoreRun.Get<string>("UserWeightPickerPrefilled"));
+                if (weight_index >= 0)
                 {
-                    UserWeightPicker.SelectedIndex = Indet;
+                    UserWeightPicker.SelectedIndex = weight_index;
                 }
             }
         }
@@ -168,14 +168,14 @@ namespace BMI_CAPP.ic_page
             else if (UserSexGlobal == "m")
             {
                 UserSexWoman.IconColor = Color.Gray;
-                UserSexMan.IconColor = (Color)Application.Current.Resources["colorSexActive"]; ;
+                UserSexMan.IconColor = (Color)Application.Current.Resources["colorSexActive"];
                 UserSexDivers.IconColor = Color.Gray;
             }
             else
             {
                 UserSexWoman.IconColor = Color.Gray;
                 UserSexMan.IconColor = Color.Gray;
-                UserSexDivers.IconColor = (Color)Application.Current.Resources["colorSexActive"]; ;
+                UserSexDivers.IconColor = (Color)Application.Current.Resources["colorSexActive"];
             }
 
             CoreLog.debug("pageBMI_Calculator_Form Calculate_BMI start UserHeightInCMDouble "
