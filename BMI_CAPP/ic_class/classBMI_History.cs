@@ -11,15 +11,13 @@ namespace BMI_CAPP.ic_class
         /// </summary>
         public static viewmodelBMI_History Table_To_Viewmodel(table_bmi_history Table_BMI_History_Data)
         {
-            viewmodelBMI_History ViewModel_BMI_History = new viewmodelBMI_History(
+            return new viewmodelBMI_History(
               Table_BMI_History_Data.BMI_History_ID, Table_BMI_History_Data.BMI_History_UserSex, Table_BMI_History_Data.BMI_History_UserAge,
               Table_BMI_History_Data.BMI_History_UserBMI, Table_BMI_History_Data.BMI_History_UserHeightCM, Table_BMI_History_Data.BMI_History_UserHeightFT,
               Table_BMI_History_Data.BMI_History_UserHeightIN, Table_BMI_History_Data.BMI_History_UserHeightPicker, Table_BMI_History_Data.BMI_History_UserHeightInCM,
               Table_BMI_History_Data.BMI_History_UserWeightKg, Table_BMI_History_Data.BMI_History_UserWeightLB, Table_BMI_History_Data.BMI_History_UserWeightPicker,
               Table_BMI_History_Data.BMI_History_UserWeightInKG, Table_BMI_History_Data.BMI_History_BMI_State, Table_BMI_History_Data.BMI_History_Insert_DateTime
             );
-
-            return ViewModel_BMI_History;
         }
     }
 }

@@ -18,7 +18,7 @@ namespace BMI_CAPP.ic_layer
         {
             CoreLog.debug("layerHasSavedToDB click on " + sender, false);
             // Only the top Close label closes here; other senders are ignored.
-            if ((sender == Layer_Close_Button)) { CoreViewmodel.CoreLayerNavigation_Instance.Close(this); }
+            if (sender == Layer_Close_Button) { CoreViewmodel.CoreLayerNavigation_Instance.Close(this); }
         }
 
         /// <summary>
@@ -31,7 +31,7 @@ namespace BMI_CAPP.ic_layer
             // Navigation to the statistics menu happens before the close, so the layer is
             // dismissed even when stats is chosen; both buttons share this handler and only
             // Layer_Show_Stats navigates.
-            if ((sender == Layer_Show_Stats)) { CoreMenu.Navigate_To("menu_bmi_stats"); }
+            if (sender == Layer_Show_Stats) { CoreMenu.Navigate_To("menu_bmi_stats"); }
             
             CoreViewmodel.CoreLayerNavigation_Instance.Close(this);
             

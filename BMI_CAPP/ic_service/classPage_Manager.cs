@@ -93,33 +93,29 @@ namespace BMI_CAPP.ic_service
                     new Menu_Item() { Id = "menu_home", Icon = "fas-home", Title = Translator.Instance["Nav_Home"] },
                     new Menu_Item() { Id = "menu_bmi_calculator", Icon = "fas-user", Title = Translator.Instance["Nav_BMI_Calculator"] }
                 };
-                // Menu_Content_2, 4 and 6 are the same objects as 1, 3 and 5, not copies; items
-                // and headings are set on the same lists.
-                Menu_List Menu_Content_2 = Menu_Content_1;
                 // The login entry is shown only while User_Login is exactly an empty string; a
                 // null value hides it.
                 if (CoreRun.Get<string>("User_Login") == "")
                 {
-                    Menu_Content_2.Add(new Menu_Item() { Id = "menu_user_login", Icon = "fas-user", Title = Translator.Instance["Nav_User_Login"] });
+                    Menu_Content_1.Add(new Menu_Item() { Id = "menu_user_login", Icon = "fas-user", Title = Translator.Instance["Nav_User_Login"] });
                 }
-                Menu_Content_2.Add(new Menu_Item() { Id = "menu_bmi_history", Icon = "fas-history", Title = Translator.Instance["Nav_BMI_History"] });
-                Menu_Content_2.Add(new Menu_Item() { Id = "menu_bmi_stats", Icon = "fas-chart-bar", Title = Translator.Instance["Nav_BMI_Stats"] });
-                Menu_Content_2.Add(new Menu_Item() { Id = "menu_person", Icon = "fas-user", Title = Translator.Instance["Nav_Person"] });
-                Menu_Content_2.Add(new Menu_Item() { Id = "menu_app_recommendations", Icon = "fas-box-open", Title = Translator.Instance["Nav_App_Recommendations"] });
+                Menu_Content_1.Add(new Menu_Item() { Id = "menu_bmi_history", Icon = "fas-history", Title = Translator.Instance["Nav_BMI_History"] });
+                Menu_Content_1.Add(new Menu_Item() { Id = "menu_bmi_stats", Icon = "fas-chart-bar", Title = Translator.Instance["Nav_BMI_Stats"] });
+                Menu_Content_1.Add(new Menu_Item() { Id = "menu_person", Icon = "fas-user", Title = Translator.Instance["Nav_Person"] });
+                Menu_Content_1.Add(new Menu_Item() { Id = "menu_app_recommendations", Icon = "fas-box-open", Title = Translator.Instance["Nav_App_Recommendations"] });
                 // The remove-ads entry appears only while ads are still shown.
                 if (!CrossCoreAds.HideToolbarAndMenu())
                 {
-                    Menu_Content_2.Add(new Menu_Item() { Id = "menu_noads", Icon = "fas-ad", Text_Color = "#c91d20", Title = Translator.Instance["Remove_Ads"] });
+                    Menu_Content_1.Add(new Menu_Item() { Id = "menu_noads", Icon = "fas-ad", Text_Color = "#c91d20", Title = Translator.Instance["Remove_Ads"] });
                 }
-                Menu_Content_2.Heading = "a";
-                Menu_List Menu_Content_3 = new Menu_List
+                Menu_Content_1.Heading = "a";
+                Menu_List Menu_Content_2 = new Menu_List
                 {
                     new Menu_Item() { Id = "menu_settings", Icon = "fas-cog", Title = Translator.Instance["Nav_Settings"] },
                     new Menu_Item() { Id = "menu_notification", Icon = "fas-bell", Title = Translator.Instance["Nav_Settings_Notification"] }
                 };
-                Menu_List Menu_Content_4 = Menu_Content_3;
-                Menu_Content_4.Heading = "b";
-                Menu_List Menu_Content_5 = new Menu_List
+                Menu_Content_2.Heading = "b";
+                Menu_List Menu_Content_3 = new Menu_List
                 {
                     new Menu_Item() { Id = "menu_app_rating", Icon = "fas-thumbs-up", Title = Translator.Instance["Nav_App_Rating"] },
                     new Menu_Item() { Id = "menu_app_share", Icon = "fas-share-alt", Title = Translator.Instance["Nav_App_Recommentation"] },
@@ -128,9 +124,8 @@ namespace BMI_CAPP.ic_service
                     new Menu_Item() { Id = "menu_contact", Icon = "fas-envelope", Title = Translator.Instance["Nav_Contact"] },
                     new Menu_Item() { Id = "menu_impress", Icon = "fas-building", Title = Translator.Instance["Nav_Impress"] }
                 };
-                Menu_List Menu_Content_6 = Menu_Content_5;
-                Menu_Content_6.Heading = "c";
-                List<Menu_List> Menu = new List<Menu_List>() { Menu_Content_2, Menu_Content_4, Menu_Content_6 };
+                Menu_Content_3.Heading = "c";
+                List<Menu_List> Menu = new List<Menu_List>() { Menu_Content_1, Menu_Content_2, Menu_Content_3 };
                 // - Zuweisung
                 CoreViewmodel.CoreMenu_Instance.MenuList = Menu; // Wichtig die Zuweisung damit die Page den Wert hat
             });
@@ -162,13 +157,11 @@ namespace BMI_CAPP.ic_service
                     }
 
                     // If First_Purchased than clean Menu
-                    switch (First_Purchased)
+                    // Only on the first purchase is the menu rebuilt, which drops the remove-ads
+                    // entry; Create_Menu queues its own main-thread work.
+                    if (First_Purchased)
                     {
-                        // Only on the first purchase is the menu rebuilt, which drops the
-                        // remove-ads entry; Create_Menu queues its own main-thread work.
-                        case true:
-                            Create_Menu();
-                            break;
+                        Create_Menu();
                     }
 
                     // -- Settings --
