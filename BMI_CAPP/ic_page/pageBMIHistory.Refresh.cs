@@ -29,16 +29,16 @@ namespace BMI_CAPP.ic_page
 
         void Person_Name_Picker_Changed()
         {
-            Update_When_Select(person_id: Person_Name_Picker.SelectedIndex);
+            Update_When_Select(selected_index: Person_Name_Picker.SelectedIndex);
         }
 
         //Update - If a person is selected,
-        //and the personid is not -1 then update the bmi-history list
-        void Update_When_Select(object person_id)
+        //and the selected index is not -1 then update the bmi-history list
+        void Update_When_Select(object selected_index)
         {
-            // A null id or -1 means no real person is selected, so the list is left as it is. The
-            // cast assumes the id is a boxed Int32.
-            if (person_id != null && (Int32)person_id != -1)
+            // A null index or -1 means no person is selected, so the list is left as it is. The
+            // cast assumes the index is a boxed Int32.
+            if (selected_index != null && (Int32)selected_index != -1)
             {
                 BMIHistory_List();
             }
